@@ -59,6 +59,7 @@ public class LoadXml : MonoBehaviour {
 
 	private IEnumerator ICheck()
 	{
+		DataTransmission.SetHash();
 		Handheld.SetActivityIndicatorStyle(AndroidActivityIndicatorStyle.Small);
 		Handheld.StartActivityIndicator();
 		

@@ -1,0 +1,253 @@
+// Unity's part: starts the game server stand-in, registers the scenes, boots the game and plays it
+// with the commands a user types. The tests drive the game through this class too.
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.Linq;
+using System.Text;
+using GameServerStub;
+using UnityEngine;
+
+namespace Host
+{
+	public class GameHost : IDisposable
+	{
+		/// <summary>The part of the world the screen shows; the rooms not shown lie outside it.</summary>
+		public const float ScreenHalf = 20f;
+
+		public GameServer Server { get; private set; }
+
+		public GameHost()
+		{
+			Engine.Reset();
+			Server = new GameServer();
+			Environment.SetEnvironmentVariable("GAME_SERVER_URL", Server.BaseURL);
+			Scenes.SceneList.Register();
+		}
+
+		/// <summary>Boots from the boot scene to Title, then goes to the given scene, if any.</summary>
+		public void Boot(string scene = null)
+		{
+			Engine.LoadLevel("Load");
+			for (int i = 0; i < 1000 && Application.loadedLevelName != "Title"; i++)
+			{
+				Engine.Frame();
+			}
+			Engine.Run(0.5f);
+			if (scene != null)
+			{
+				Run("load " + scene);
+				Engine.Run(1f);
+			}
+		}
+
+		/// <summary>Runs one command and gives what it prints.</summary>
+		public string Run(string line)
+		{
+			List<string> words = Split(line);
+			if (words.Count == 0)
+			{
+				return string.Empty;
+			}
+			try
+			{
+				switch (words[0])
+				{
+					case "tap":
+						return Drag(words[1], null);
+					case "drag":
+						return Drag(words[1], new Vector3(Number(words[2]), Number(words[3])));
+					case "send":
+						return Send(words[1], words[2], words.Count > 3 ? words[3] : null);
+					case "tilt":
+						Input.acceleration = new Vector3(Number(words[1]), Number(words[2]));
+						Engine.Frame();
+						return string.Empty;
+					case "wait":
+						Engine.Run(Number(words[1]));
+						return string.Empty;
+					case "pause":
+					case "resume":
+						Engine.ApplicationPause(words[0] == "pause");
+						Engine.Frame();
+						return string.Empty;
+					case "load":
+						Engine.LoadLevel(words[1]);
+						Engine.Frame();
+						return string.Empty;
+					case "look":
+						return Look();
+				}
+			}
+			catch (ArgumentOutOfRangeException)
+			{
+				return "missing argument: " + line;
+			}
+			catch (FormatException)
+			{
+				return "not a number: " + line;
+			}
+			return "unknown command: " + words[0];
+		}
+
+		private static float Number(string word)
+		{
+			return float.Parse(word, CultureInfo.InvariantCulture);
+		}
+
+		/// <summary>Words split at spaces; a quoted name keeps its spaces.</summary>
+		private static List<string> Split(string line)
+		{
+			var words = new List<string>();
+			var word = new StringBuilder();
+			bool quoted = false, any = false;
+			foreach (char c in line.Trim())
+			{
+				if (c == '"')
+				{
+					quoted = !quoted;
+					any = true;
+				}
+				else if (c == ' ' && !quoted)
+				{
+					if (any)
+					{
+						words.Add(word.ToString());
+					}
+					word.Clear();
+					any = false;
+				}
+				else
+				{
+					word.Append(c);
+					any = true;
+				}
+			}
+			if (any)
+			{
+				words.Add(word.ToString());
+			}
+			return words;
+		}
+
+		/// <summary>The active object of that name, one that can be touched first.</summary>
+		private static GameObject Named(string name)
+		{
+			return Engine.Objects.Where(o => o.activeInHierarchy && o.name == name)
+				.OrderBy(o => o.collider2D != null && o.collider2D.enabled || o.collider != null && o.collider.enabled ? 0 : 1)
+				.FirstOrDefault();
+		}
+
+		/// <summary>
+		/// Presses the pointer on the object, moves it to the end point over ten frames, if there is
+		/// one, and lets go: a press, a held and a release frame for a tap.
+		/// </summary>
+		private static string Drag(string name, Vector3? to)
+		{
+			GameObject go = Named(name);
+			if (go == null)
+			{
+				return "no " + name + " here";
+			}
+			Vector3 from = go.transform.position;
+			if (Math.Abs(from.x) > ScreenHalf || Math.Abs(from.y) > ScreenHalf)
+			{
+				return name + " is off the screen";
+			}
+			Vector3 end = to ?? from;
+			Input.SetPointer(from, true);
+			Engine.Frame();
+			for (int i = 1; i <= (to == null ? 1 : 10); i++)
+			{
+				Input.SetPointer(Vector3.Lerp(from, end, i / (to == null ? 1f : 10f)), true);
+				Engine.Frame();
+			}
+			Input.SetPointer(end, false);
+			Engine.Frame();
+			return string.Empty;
+		}
+
+		/// <summary>A UI button press: the button's function sent to its target.</summary>
+		private static string Send(string name, string method, string arg)
+		{
+			GameObject go = Named(name);
+			if (go == null)
+			{
+				return "no " + name + " here";
+			}
+			go.SendMessage(method, arg);
+			Engine.Frame();
+			return string.Empty;
+		}
+
+		/// <summary>The active objects, as a tree, with what each shows.</summary>
+		public static string Look()
+		{
+			var sb = new StringBuilder();
+			sb.AppendFormat(CultureInfo.InvariantCulture, "{0} at {1:F2} s", Application.loadedLevelName, Time.timeSinceLevelLoad);
+			AdManager ads = Singleton<AdManager>.Instance;
+			if (ads != null)
+			{
+				sb.Append(", banners: " + string.Join(", ", ads.Banners));
+			}
+			sb.AppendLine();
+			foreach (GameObject go in Engine.Objects.Where(o => o.transform.parent == null))
+			{
+				Describe(sb, go, 0);
+			}
+			return sb.ToString().TrimEnd();
+		}
+
+		private static void Describe(StringBuilder sb, GameObject go, int depth)
+		{
+			if (!go.activeSelf)
+			{
+				return;
+			}
+			sb.Append(new string(' ', depth * 2)).Append(go.name);
+			var widget = go.GetComponent<UIWidget>();
+			if (widget != null)
+			{
+				sb.Append(widget is UISprite ? " sprite " + ((UISprite)widget).spriteName : string.Empty)
+					.Append(widget is UILabel ? " \"" + ((UILabel)widget).text + "\"" : string.Empty)
+					.Append(widget.enabled ? string.Empty : " (hidden)")
+					.Append(widget.color.a < 1f ? string.Format(CultureInfo.InvariantCulture, " alpha {0:F2}", widget.color.a) : string.Empty);
+			}
+			var sprite = go.GetComponent<SpriteRenderer>();
+			if (sprite != null)
+			{
+				sb.Append(sprite.enabled ? " shown" : " (hidden)")
+					.Append(sprite.color.a < 1f ? string.Format(CultureInfo.InvariantCulture, " alpha {0:F2}", sprite.color.a) : string.Empty);
+			}
+			var tk2d = go.GetComponent<tk2dSprite>();
+			if (tk2d != null)
+			{
+				sb.Append(" sprite " + tk2d.GetCurrentSpriteDef().name).Append(go.renderer.enabled ? string.Empty : " (hidden)");
+			}
+			var input = go.GetComponent<UIInput>();
+			if (input != null)
+			{
+				sb.Append(" input \"" + input.value + "\"");
+			}
+			var web = go.GetComponent<WebViewObject>();
+			if (web != null)
+			{
+				sb.Append(web.visibility ? " web view shown" : " web view hidden");
+			}
+			if (go.collider2D != null && !go.collider2D.enabled || go.collider != null && !go.collider.enabled)
+			{
+				sb.Append(" (untouchable)");
+			}
+			sb.AppendLine();
+			foreach (Transform child in go.transform)
+			{
+				Describe(sb, child.gameObject, depth + 1);
+			}
+		}
+
+		public void Dispose()
+		{
+			Server.Dispose();
+		}
+	}
+}

@@ -1,0 +1,64 @@
+using System.Linq;
+using Host;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace Game.Tests
+{
+	public class BootTests
+	{
+		[Fact]
+		public void BootWithTheServerStoresItsSettingsAndReachesTitle()
+		{
+			using (var host = new GameHost())
+			{
+				host.Boot();
+
+				Assert.Equal("Title", Application.loadedLevelName);
+				Assert.Equal("adon", PlayerPrefs.GetString("adenable"));
+				Assert.Equal("nend", PlayerPrefs.GetString("bannermode"));
+				Assert.Equal("nend", PlayerPrefs.GetString("rectanglemode"));
+				Assert.Equal("nend,goodad", PlayerPrefs.GetString("interstitialmode"));
+				Assert.Equal(30, PlayerPrefs.GetInt("actadRate"));
+				Assert.Equal("com.example.gallery", PlayerPrefs.GetString("actadPackage"));
+				Assert.Equal("https://store.example/app?from=line", PlayerPrefs.GetString("lineurl"));
+				Assert.Equal("https://store.example/app?from=review", PlayerPrefs.GetString("reviewurl"));
+				Assert.Equal(20, PlayerPrefs.GetInt("toolpos"));
+				Assert.Equal(15, PlayerPrefs.GetInt("interstitialmenurate"));
+				Assert.Equal(50, PlayerPrefs.GetInt("interstitialselectrate"));
+				string hash = PlayerPrefs.GetString("hash");
+				Assert.Equal(32, hash.Length);
+				Assert.Contains(host.Server.Requests, r => r.StartsWith("installcheck.php?aid="));
+				Assert.Contains(host.Server.Requests, r => r.StartsWith("log.php hash=" + hash + "&os=android&launch=1"));
+				Assert.Single(Engine.Objects, o => o.GetComponent<AdManager>() != null);
+				Assert.False(GameObject.Find("Title").transform.FindChild("FeadOutBG").gameObject.activeSelf);
+				Assert.Contains("下段バナー", Singleton<AdManager>.Instance.Banners);
+				Assert.Empty(Engine.Errors);
+			}
+		}
+
+		[Fact]
+		public void BootWithNoServerAnsweringFallsBackAndReachesTitle()
+		{
+			using (var host = new GameHost())
+			{
+				host.Server.Dispose();
+				host.Boot();
+
+				Assert.Equal("Title", Application.loadedLevelName);
+				Assert.Equal(string.Empty, ServerExamination.BaseURL);
+				Assert.Equal("adon", PlayerPrefs.GetString("adenable"));
+				Assert.Equal("nend", PlayerPrefs.GetString("interstitialmode"));
+				Assert.Equal("com.app.supp.aaaaaa", PlayerPrefs.GetString("actadPackage"));
+				Assert.Equal(0, PlayerPrefs.GetInt("actadRate"));
+				Assert.Equal("https://store.example/app", PlayerPrefs.GetString("lineurl"));
+				Assert.Equal("https://store.example/app", PlayerPrefs.GetString("reviewurl"));
+				Assert.False(PlayerPrefs.HasKey("toolpos"));
+				Assert.Single(Engine.Objects, o => o.GetComponent<AdManager>() != null);
+				Assert.Contains(Engine.Errors, e => e.StartsWith("LoadXML Err!!!"));
+			}
+		}
+	}
+}
