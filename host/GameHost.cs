@@ -200,12 +200,12 @@ namespace Host
 
 		private static void Describe(StringBuilder sb, GameObject go, int depth)
 		{
-			if (!go.activeSelf)
+			var widget = go.GetComponent<UIWidget>();
+			if (!go.activeSelf || widget != null && !widget.enabled && go.transform.childCount == 0)
 			{
 				return;
 			}
 			sb.Append(new string(' ', depth * 2)).Append(go.name);
-			var widget = go.GetComponent<UIWidget>();
 			if (widget != null)
 			{
 				sb.Append(widget is UISprite ? " sprite " + ((UISprite)widget).spriteName : string.Empty)

@@ -98,6 +98,11 @@ public class GM_Base : Singleton<GM_Base> {
 
     }
 
+    public virtual void CutinAnimeEnd()
+    {
+
+    }
+
     public virtual void DoorCloseTap()
     {
 

@@ -9,6 +9,7 @@ namespace Host.Scenes
 		{
 			Engine.RegisterScene("Load", BootScenes.Load);
 			Engine.RegisterScene("Title", BootScenes.Title);
+			Engine.RegisterScene("st1", Stage1.Build);
 		}
 	}
 }

@@ -98,7 +98,7 @@ namespace UnityEngine
 
 		private Coroutine StartCoroutine(IEnumerator routine, string methodName)
 		{
-			var c = new Coroutine { owner = this, routine = routine, methodName = methodName };
+			var c = new Coroutine { owner = this, routine = routine, methodName = methodName, startFrame = Engine.frame };
 			if (!gameObject.activeInHierarchy)
 			{
 				Debug.LogError(string.Format("Coroutine couldn't be started because the game object '{0}' is inactive!", name));
@@ -142,6 +142,7 @@ namespace UnityEngine
 		internal IEnumerator routine;
 		internal string methodName;
 		internal bool done;
+		internal int startFrame;
 		private double resumeAt;
 		private Coroutine waitingFor;
 

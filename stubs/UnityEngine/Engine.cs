@@ -19,6 +19,7 @@ namespace UnityEngine
 		internal static readonly List<KeyValuePair<Object, double>> destroys = new List<KeyValuePair<Object, double>>();
 		internal static int building;
 		internal static double time, levelTime;
+		internal static int frame;
 		internal static string loadedLevel = string.Empty;
 
 		private static readonly Dictionary<string, Action> scenes = new Dictionary<string, Action>();
@@ -90,6 +91,7 @@ namespace UnityEngine
 		{
 			time += FrameTime;
 			levelTime += FrameTime;
+			frame++;
 			foreach (MonoBehaviour b in behaviours.ToArray())
 			{
 				if (b.awoken && !b.started && Runs(b))
@@ -117,7 +119,10 @@ namespace UnityEngine
 				{
 					c.done = true;
 				}
-				c.Step();
+				if (c.startFrame != frame)
+				{
+					c.Step();
+				}
 			}
 			coroutines.RemoveAll(c => c.done);
 			foreach (var d in destroys.Where(d => d.Value <= time + 1e-6).ToList())

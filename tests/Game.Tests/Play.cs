@@ -1,0 +1,73 @@
+using System.Linq;
+using Host;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+	/// <summary>Starts the game through the host and plays it with the commands a user types.</summary>
+	public static class Play
+	{
+		public static GameHost Boot(string scene = null)
+		{
+			var host = new GameHost();
+			host.Boot(scene);
+			return host;
+		}
+
+		/// <summary>Stage 1 with its opening dismissed and the room shown.</summary>
+		public static GameHost Stage1()
+		{
+			GameHost host = Boot("st1");
+			host.Do("send GameManager OpeningGoEnd", "wait 2");
+			return host;
+		}
+
+		/// <summary>Runs the commands; each must be taken without complaint.</summary>
+		public static void Do(this GameHost host, params string[] commands)
+		{
+			foreach (string command in commands)
+			{
+				Assert.Equal(string.Empty, host.Run(command));
+			}
+		}
+
+		/// <summary>The object of that name, shown or not.</summary>
+		public static GameObject Obj(string name)
+		{
+			return Engine.Objects.First(o => o.name == name);
+		}
+
+		public static bool Shown(string name)
+		{
+			return GameObject.Find(name) != null;
+		}
+
+		/// <summary>Whether the close-up (or item close-up) of that name is open.</summary>
+		public static bool Open(string closeUp)
+		{
+			return Engine.Objects.Any(o => o.name == closeUp && o.activeInHierarchy && o.transform.parent != null
+				&& (o.transform.parent.name == "GimmicGroup" || o.transform.parent.name == "GimmicItemGroup"));
+		}
+
+		public static T Get<T>(string name) where T : Component
+		{
+			return Obj(name).GetComponent<T>();
+		}
+
+		public static bool Logged(string line)
+		{
+			return Engine.Log.Contains(line);
+		}
+
+		public static int Count(string line)
+		{
+			return Engine.Log.Count(l => l == line);
+		}
+
+		public static bool Banner(string name)
+		{
+			return Singleton<AdManager>.Instance.Banners.Contains(name);
+		}
+	}
+}
