@@ -175,6 +175,10 @@ namespace Host
 			{
 				return "no " + name + " here";
 			}
+			if (go.collider2D != null && !go.collider2D.enabled)
+			{
+				return name + " can't be pressed now";
+			}
 			go.SendMessage(method, arg);
 			Engine.Frame();
 			return string.Empty;

@@ -6,6 +6,7 @@ namespace Host.Scenes
 {
 	public static class BootScenes
 	{
+		[Scene("Load")]
 		public static void Load()
 		{
 			GameObject prefab = Engine.Prefab("AdManager");
@@ -17,6 +18,7 @@ namespace Host.Scenes
 			fade.Add<FadeManager>().Set("FeadBG", bg);
 		}
 
+		[Scene("Title")]
 		public static void Title()
 		{
 			GameObject title = Obj("Title");

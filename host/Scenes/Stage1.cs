@@ -6,6 +6,7 @@ namespace Host.Scenes
 {
 	public static class Stage1
 	{
+		[Scene("st1")]
 		public static void Build()
 		{
 			StageFrame f = StageFrame.Build<GM_St1>(true);
@@ -16,7 +17,7 @@ namespace Host.Scenes
 
 			GameObject opening = Obj("Opening", null, 0f, 2000f);
 			opening.Add<Opening>().Set("GameManager", f.Gm);
-			Animation label = Obj("Label", opening).Add<Animation>();
+			Animation label = Obj("OpeningLabel", opening).Add<Animation>();
 			StageFrame.Button("OpeningGoEnd", opening);
 			GameObject openingCollider = Obj("OpeningCollider", null, 0f, 0f, -7f).Tappable(40f, 40f);
 			f.Gm.Set("Item", item).Set("Opening", opening).Set("OpeningCollider", openingCollider)

@@ -55,6 +55,18 @@ namespace Game.Tests
 			return Obj(name).GetComponent<T>();
 		}
 
+		/// <summary>The message shown in the text box, or null when it is closed.</summary>
+		public static string Text()
+		{
+			return Shown("Text") ? Get<UILabel>("Text").text : null;
+		}
+
+		/// <summary>Message line n of the stage's text list.</summary>
+		public static string Line(int n)
+		{
+			return Get<NGUI_Text>("UI Root").Line(n);
+		}
+
 		public static bool Logged(string line)
 		{
 			return Engine.Log.Contains(line);

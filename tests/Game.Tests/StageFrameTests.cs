@@ -43,7 +43,7 @@ namespace Game.Tests
 			{
 				host.Do("tap Bench", "tap BenchDown");
 				Assert.True(Open("BenchDown"));
-				Assert.Equal("ベンチの下をのぞき込んだ", Get<UILabel>("Text").text);
+				Assert.Equal(Line(4), Text());
 				host.Do("send \"UI Root\" TextUnDisp");
 				Assert.True(Open("Bench"));
 				Assert.False(Open("BenchDown"));
@@ -55,6 +55,299 @@ namespace Game.Tests
 				Assert.True(Shown("LeftBtn"));
 				Assert.True(Banner("下段バナー"));
 				Assert.False(Banner("アップ画面バナー"));
+				Assert.Empty(Engine.Errors);
+			}
+		}
+	
+
+		[Fact]
+		public void ItemsFillSlotsAreSelectedOpenedAndDeletedAndAFullInventoryDropsThem()
+		{
+			using (var host = Stage1())
+			{
+				host.Do("tap Bench", "tap BenchUp0", "tap Item0");
+				NGUI_Toolbar_T toolT = Get<NGUI_Toolbar_T>("Toolbar_T");
+				Assert.Equal("item_key_s", toolT.ItemBox[0].spriteName);
+				Assert.True(toolT.ItemBox[0].enabled);
+				Assert.True(Open("item_key_s"));
+				Assert.False(Open("Bench"));
+				Assert.Equal(Line(6), Text());
+
+				host.Do("send \"UI Root\" TextUnDisp");
+				Assert.False(Open("item_key_s"));
+				Assert.True(Open("Bench"));
+
+				host.Do("send \"UI Root\" ItemGet item_pen_s", "send \"UI Root\" GimmicItemUnDisp");
+				Assert.Equal("item_pen_s", toolT.ItemBox[1].spriteName);
+				host.Do("send \"UI Root\" UseItem ItemBox1");
+				Assert.True(toolT.ItemPushFlg[1]);
+				Assert.True(toolT.Cursor.enabled);
+				Assert.Equal(toolT.UseItemBox[1].transform.localPosition, toolT.Cursor.transform.localPosition);
+				host.Do("send \"UI Root\" UseItem ItemBox0", "wait 0.6");
+				Assert.False(toolT.ItemPushFlg[1]);
+				Assert.True(toolT.ItemPushFlg[0]);
+				Assert.Equal(toolT.UseItemBox[0].transform.localPosition, toolT.Cursor.transform.localPosition);
+				host.Do("send \"UI Root\" UseItem ItemBox0");
+				Assert.True(Open("item_key_s"));
+				host.Do("send \"UI Root\" UseItem ItemBox0");
+				Assert.False(toolT.ItemPushFlg[0]);
+				Assert.False(toolT.Cursor.enabled);
+
+				host.Do("send \"UI Root\" ItemGet item_pen_s");
+				host.Do("send \"UI Root\" ItemDelete item_pen_s");
+				Assert.False(toolT.ItemBox[1].enabled);
+				Assert.False(toolT.ItemBox[2].enabled);
+				Assert.True(toolT.ItemBox[0].enabled);
+
+				for (int i = 1; i < toolT.ItemBox.Length; i++)
+				{
+					host.Do("send \"UI Root\" ItemGet item_" + i);
+				}
+				host.Do("send \"UI Root\" ItemGet item_extra");
+				Assert.DoesNotContain(toolT.ItemBox, b => b.spriteName == "item_extra");
+				Assert.All(toolT.ItemBox, b => Assert.True(b.enabled));
+				Assert.Empty(Engine.Errors);
+			}
+		}
+
+		[Fact]
+		public void MessagesShowTheirLineAndClosingTakesTheCloseUpsUnderThem()
+		{
+			using (var host = Stage1())
+			{
+				host.Do("tap Shelf", "tap Aquarium");
+				Assert.Equal(Line(5), Text());
+				Assert.True(Shown("TextCloseBtn"));
+				Assert.False(Shown("LeftBtn"));
+				Assert.True(AudioController.IsPlaying("水槽"));
+
+				host.Do("send \"UI Root\" TextUnDisp");
+				Assert.Null(Text());
+				Assert.False(Shown("TextCloseBtn"));
+				Assert.False(Open("Shelf"));
+				Assert.True(Shown("LeftBtn"));
+				Assert.False(Shown("UpCollider"));
+
+				host.Do("tap Window");
+				Assert.Contains(Text(), new[] { Line(2), Line(3) });
+				Assert.Empty(Engine.Errors);
+			}
+		}
+
+		[Fact]
+		public void MenuSlidesItsButtonsOffersItsLinksAndShowsTheTutorial()
+		{
+			using (var host = Stage1())
+			{
+				UISprite menuBtn = Get<UISprite>("MenuBtn");
+				host.Do("send \"UI Root\" MenuBtnPush");
+				Assert.Equal("btn_menu_02", menuBtn.spriteName);
+				Assert.True(Shown("Menu"));
+				Assert.False(menuBtn.collider2D.enabled);
+				host.Do("wait 0.5");
+				Assert.True(menuBtn.collider2D.enabled);
+				Assert.Equal(Vector3.zero, Obj("Buttons").transform.localPosition);
+				Assert.False(Logged("Ad interstitial shown: goodad"));
+
+				host.Do("send \"UI Root\" BtnReportPush", "send \"UI Root\" MoreAppBtnPush", "send \"UI Root\" BtnAsobiPush", "send \"UI Root\" ReviewPush");
+				Assert.Contains(Engine.Log, l => l.StartsWith("OpenURL mailto:bugreport@mail.example?subject=%E8%84%B1") && l.EndsWith("ver100") && !l.Contains("+"));
+				Assert.True(Logged("Ad more apps shown"));
+				Assert.True(Logged("OpenURL http://apps.example/more"));
+				Assert.Equal("Fin", PlayerPrefs.GetString("ReviewFin"));
+				Assert.True(Logged("OpenURL https://store.example/app?from=review"));
+
+				host.Do("send \"UI Root\" BtnTutoPush", "send Tuto ArrowBtnPush LeftBtn");
+				Assert.True(Shown("Page2"));
+				host.Do("send Tuto ArrowBtnPush RightBtn", "send Tuto ArrowBtnPush RightBtn");
+				Assert.True(Shown("Page1"));
+				Assert.False(Shown("Page0"));
+				host.Do("send Tuto Close");
+				Assert.False(Shown("Tuto"));
+
+				host.Do("send \"UI Root\" MenuBtnPush", "wait 0.5");
+				Assert.Equal("btn_menu_01", menuBtn.spriteName);
+				Assert.False(Shown("Menu"));
+				Assert.False(Shown("Buttons"));
+
+				PlayerPrefs.SetInt("interstitialmenurate", 100);
+				host.Do("load st1", "wait 3", "send GameManager OpeningGoEnd", "wait 2", "send \"UI Root\" MenuBtnPush", "wait 0.5");
+				Assert.True(Logged("Ad interstitial shown: goodad"));
+				Assert.Empty(Engine.Errors);
+			}
+		}
+
+		[Fact]
+		public void RoomArrowsTurnTheRoomsBothWays()
+		{
+			using (var host = Stage1())
+			{
+				NGUI_Toolbar_B toolB = Get<NGUI_Toolbar_B>("Toolbar_B");
+				Assert.Equal("Table is off the screen", host.Run("tap Table"));
+				host.Do("send \"UI Root\" StageArrow RightBtn");
+				Assert.Equal(1, toolB.StageState);
+				Assert.Equal(Vector3.zero, Obj("Room1").transform.position);
+				host.Do("tap Table", "send \"UI Root\" StageArrow RightBtn", "send \"UI Root\" StageArrow RightBtn", "send \"UI Root\" StageArrow RightBtn");
+				Assert.Equal(0, toolB.StageState);
+				Assert.Equal(Vector3.zero, Obj("Room0").transform.position);
+				host.Do("send \"UI Root\" StageArrow LeftBtn");
+				Assert.Equal(3, toolB.StageState);
+				Assert.Equal(Vector3.zero, Obj("Room3").transform.position);
+				Assert.NotEqual(Vector3.zero, Obj("Room0").transform.position);
+				Assert.Empty(Engine.Errors);
+			}
+		}
+
+		[Fact]
+		public void HintShowsTheStagePageAndSwapsButtonsAndBanners()
+		{
+			using (var host = Stage1())
+			{
+				Assert.Contains("hint_android.php?os=1&10148&stage=1&review=ReviewOK", host.Server.Requests);
+				WebViewObject web = Get<WebViewObject>("webViewObjectHint");
+				host.Do("send \"UI Root\" HintDisp");
+				Assert.False(Shown("BtnHint"));
+				Assert.True(Shown("BtnHintClose"));
+				Assert.Equal(Obj("BtnHint").transform.position, Obj("BtnHintClose").transform.position);
+				Assert.True(Shown("HintCollider"));
+				Assert.True(web.visibility);
+				Assert.False(Banner("下段バナー"));
+				Assert.Contains(host.Server.Requests, r => r == "hint_update.php hash=" + PlayerPrefs.GetString("hash") + "&os=1");
+
+				host.Do("send \"UI Root\" HintUnDisp");
+				Assert.True(Shown("BtnHint"));
+				Assert.False(Shown("HintCollider"));
+				Assert.False(web.visibility);
+				Assert.True(Banner("下段バナー"));
+
+				host.Do("tap Bench", "send \"UI Root\" HintDisp");
+				Assert.False(Banner("アップ画面バナー"));
+				Assert.True(Banner("下段バナー") == false);
+				host.Do("send \"UI Root\" HintUnDisp");
+				Assert.True(Banner("アップ画面バナー"));
+				Assert.Empty(Engine.Errors);
+			}
+		}
+
+		[Fact]
+		public void SceneButtonsFadeAndLoadTheirScenes()
+		{
+			using (var host = Stage1())
+			{
+				host.Do("send \"UI Root\" SceneRetry", "wait 0.2");
+				Assert.True(Shown("Fead"));
+				Assert.Equal("st1", Application.loadedLevelName);
+				Assert.True(Time.timeSinceLevelLoad > 3f);
+				host.Do("wait 0.4");
+				Assert.Equal("st1", Application.loadedLevelName);
+				Assert.True(Time.timeSinceLevelLoad < 1f);
+
+				host.Do("wait 3", "send \"UI Root\" SceneHome", "wait 0.1");
+				Assert.Equal("Title", Application.loadedLevelName);
+				Assert.Empty(Engine.Errors);
+			}
+		}
+
+		[Fact]
+		public void ClearSavesShowsTheAdAndThePopupOnce()
+		{
+			using (var host = Stage1())
+			{
+				PlayerPrefs.SetInt("ClearStageNo", 5);
+				host.Do("tap Bench", "tap BenchUp0", "tap Item0", "send \"UI Root\" TextUnDisp", "send \"UI Root\" GimmicUnDisp",
+					"send \"UI Root\" UseItem ItemBox0", "tap DoorClose", "tap DoorOpen");
+				Assert.True(Obj("Clear").collider2D.enabled);
+				host.Do("tap Clear", "wait 1");
+				Assert.Equal(5, PlayerPrefs.GetInt("ClearStageNo"));
+				Assert.Equal("clear", PlayerPrefs.GetString("ClearStage_1"));
+				Assert.Contains(host.Server.Requests, r => r.StartsWith("log.php") && r.EndsWith("launch=0&clearstage=1"));
+				Assert.True(Logged("Ad rectangle shown: クリア"));
+				Assert.True(Shown("Rectangle"));
+
+				host.Do("tap Clear");
+				Assert.Equal("Clear can't be pressed now", host.Run("send Clear ClearBtnPush"));
+				host.Do("wait 1");
+				Assert.Equal(1, Count("Ad rectangle shown: クリア"));
+				Assert.Empty(Engine.Errors);
+			}
+		}
+
+		[Fact]
+		public void RoomCommonAnswers()
+		{
+			using (var host = Stage1())
+			{
+				host.Do("tap Bench", "tap BenchUp0");
+				Assert.True(Shown("BenchUp1"));
+				Assert.False(Shown("BenchUp0"));
+				host.Do("tap BenchUp1");
+				Assert.True(Shown("BenchUp0"));
+				Assert.Equal(2, Count("Audio plays: クッション"));
+				host.Do("send \"UI Root\" GimmicUnDisp", "send \"UI Root\" StageArrow RightBtn", "tap Picture0");
+				Assert.Equal(Line(1), Text());
+				Assert.Empty(Engine.Errors);
+			}
+		}
+
+		[Fact]
+		public void ResumeShowsTheFirstModesInterstitialWhenAdsAreOn()
+		{
+			using (var host = Stage1())
+			{
+				host.Do("pause");
+				Assert.False(Logged("Ad interstitial shown: nend"));
+				host.Do("resume");
+				Assert.Equal(1, Count("Ad interstitial shown: nend"));
+				PlayerPrefs.SetString("adenable", "adoff");
+				host.Do("load st1", "resume");
+				Assert.Equal(1, Count("Ad interstitial shown: nend"));
+				Assert.Empty(Engine.Errors);
+			}
+		}
+
+		[Fact]
+		public void ChapterCutinFadesReleasesInputAndLeaves()
+		{
+			using (var host = Boot())
+			{
+				host.Do("load st1", "wait 0.6");
+				Assert.Equal("第一章", Get<UILabel>("Label").text);
+				Assert.Equal(1f, Get<UILabel>("Label").color.a, 2);
+				Assert.True(Shown("CutinCollider"));
+				host.Do("wait 1.6");
+				Assert.False(Shown("Cutin"));
+				Assert.False(Shown("CutinCollider"));
+				Assert.Equal("1", Get<UISprite>("Num0").spriteName);
+				Assert.False(Shown("Num1"));
+				Assert.Empty(Engine.Errors);
+			}
+		}
+
+		[Fact]
+		public void Stage1PlayedThrough()
+		{
+			using (var host = Boot("st1"))
+			{
+				Assert.True(Get<Animation>("OpeningLabel").isPlaying);
+				Assert.False(Shown("Info"));
+				host.Do("send Opening AnimationEnd", "wait 2");
+				Assert.True(Shown("Info"));
+				Assert.True(Shown("Toolbar"));
+				Assert.False(Shown("Opening"));
+				Assert.False(Shown("OpeningCollider"));
+				Assert.True(Banner("上段バナー"));
+
+				host.Do("tap DoorClose");
+				Assert.Equal(Line(0), Text());
+				host.Do("send \"UI Root\" TextUnDisp", "tap Bench", "tap Item0");
+				Assert.False(Get<NGUI_Toolbar_T>("Toolbar_T").ItemBox[0].enabled);
+				host.Do("tap BenchUp0", "tap Item0", "send \"UI Root\" TextUnDisp", "send \"UI Root\" GimmicUnDisp", "tap DoorClose");
+				Assert.Equal(Line(0), Text());
+				host.Do("send \"UI Root\" TextUnDisp", "send \"UI Root\" UseItem ItemBox0", "tap DoorClose");
+				Assert.True(Shown("DoorOpen"));
+				Assert.False(Get<NGUI_Toolbar_T>("Toolbar_T").ItemBox[0].enabled);
+				host.Do("tap DoorOpen", "tap Clear", "wait 1");
+				Assert.Equal(1, PlayerPrefs.GetInt("ClearStageNo"));
+				Assert.True(Shown("Rectangle"));
 				Assert.Empty(Engine.Errors);
 			}
 		}
