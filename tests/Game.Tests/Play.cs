@@ -18,9 +18,14 @@ namespace Game.Tests
 		/// <summary>Stage 1 with its opening dismissed and the room shown.</summary>
 		public static GameHost Stage1()
 		{
-			GameHost host = Boot("st1");
-			host.Do("send GameManager OpeningGoEnd", "wait 2");
+			GameHost host = Boot();
+			host.OpenStage1();
 			return host;
+		}
+
+		public static void OpenStage1(this GameHost host)
+		{
+			host.Do("load st1", "wait 1", "send GameManager OpeningGoEnd", "wait 2");
 		}
 
 		/// <summary>Runs the commands; each must be taken without complaint.</summary>

@@ -137,8 +137,10 @@ namespace Game.Tests
 		[Fact]
 		public void MenuSlidesItsButtonsOffersItsLinksAndShowsTheTutorial()
 		{
-			using (var host = Stage1())
+			using (var host = Boot())
 			{
+				PlayerPrefs.SetInt("interstitialmenurate", 0);
+				host.OpenStage1();
 				UISprite menuBtn = Get<UISprite>("MenuBtn");
 				host.Do("send \"UI Root\" MenuBtnPush");
 				Assert.Equal("btn_menu_02", menuBtn.spriteName);
@@ -170,7 +172,8 @@ namespace Game.Tests
 				Assert.False(Shown("Buttons"));
 
 				PlayerPrefs.SetInt("interstitialmenurate", 100);
-				host.Do("load st1", "wait 3", "send GameManager OpeningGoEnd", "wait 2", "send \"UI Root\" MenuBtnPush", "wait 0.5");
+				host.OpenStage1();
+				host.Do("send \"UI Root\" MenuBtnPush", "wait 0.5");
 				Assert.True(Logged("Ad interstitial shown: goodad"));
 				Assert.Empty(Engine.Errors);
 			}
