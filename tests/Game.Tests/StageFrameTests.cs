@@ -7,6 +7,9 @@ namespace Game.Tests
 {
 	public class StageFrameTests
 	{
+		/// <summary>The close-up's close button: it sends both messages.</summary>
+		private static readonly string[] CloseButton = { "send \"UI Root\" GimmicUnDispNameDelete", "send \"UI Root\" GimmicUnDisp" };
+
 		[Fact]
 		public void TapOpensTheCloseUpAndIsIgnoredBeforeTheStartFadeEnds()
 		{
@@ -49,7 +52,7 @@ namespace Game.Tests
 				Assert.False(Open("BenchDown"));
 				Assert.True(Banner("アップ画面バナー"));
 
-				host.Do("send \"UI Root\" GimmicUnDisp");
+				host.Do(CloseButton);
 				Assert.False(Open("Bench"));
 				Assert.False(Shown("UpCollider"));
 				Assert.True(Shown("LeftBtn"));
@@ -77,8 +80,12 @@ namespace Game.Tests
 				Assert.False(Open("item_key_s"));
 				Assert.True(Open("Bench"));
 
+				// The close button forgets the close-up, so no later item close-up brings it back.
+				host.Do(CloseButton);
+
 				host.Do("send \"UI Root\" ItemGet item_pen_s", "send \"UI Root\" GimmicItemUnDisp");
 				Assert.Equal("item_pen_s", toolT.ItemBox[1].spriteName);
+				Assert.False(Open("Bench"));
 				host.Do("send \"UI Root\" UseItem ItemBox1");
 				Assert.True(toolT.ItemPushFlg[1]);
 				Assert.True(toolT.Cursor.enabled);
@@ -244,7 +251,9 @@ namespace Game.Tests
 				Assert.Equal("st1", Application.loadedLevelName);
 				Assert.True(Time.timeSinceLevelLoad < 1f);
 
-				host.Do("wait 3", "send \"UI Root\" SceneHome", "wait 0.1");
+				host.Do("wait 3", "send \"UI Root\" SceneNext", "wait 0.6");
+				Assert.Equal("st2", Application.loadedLevelName);
+				host.Do("send \"UI Root\" SceneHome", "wait 0.1");
 				Assert.Equal("Title", Application.loadedLevelName);
 				Assert.Empty(Engine.Errors);
 			}
