@@ -1,0 +1,237 @@
+using System.Linq;
+using Host;
+using UnityEngine;
+using Xunit;
+using static Game.Tests.Play;
+
+namespace Game.Tests
+{
+	public class Stages14to17Tests
+	{
+		private const string Ui = "send \"UI Root\" ";
+
+		/// <summary>Taps the object n times, letting the time pass after each tap.</summary>
+		private static void TapTimes(GameHost host, string name, int n, string wait = "0")
+		{
+			for (int i = 0; i < n; i++)
+			{
+				host.Do("tap " + name, "wait " + wait);
+			}
+		}
+
+		private static string Sprite(string name)
+		{
+			return Get<tk2dSprite>(name).GetCurrentSpriteDef().name;
+		}
+
+		/// <summary>Opens the door (with the selected item, if any), goes through and sees the clear.</summary>
+		private static void Leave(GameHost host, int stage)
+		{
+			host.Do("tap DoorClose");
+			Assert.True(Shown("DoorOpen"));
+			host.Do("tap DoorOpen", "tap Clear", "wait 1");
+			Assert.True(Shown("Rectangle"));
+			Assert.Equal("clear", PlayerPrefs.GetString("ClearStage_" + stage));
+			Assert.Empty(Engine.Errors);
+		}
+
+		[Fact]
+		public void Stage14PlayedThrough()
+		{
+			using (var host = Boot("st14"))
+			{
+				host.Do("tap DoorClose");
+				Assert.Equal(Line(0), Text());
+				host.Do(Ui + "TextUnDisp", Ui + "StageArrow RightBtn", "tap Pic", "tap Light", "tap Light");
+				Assert.Equal(Line(39), Text());
+				Assert.True(Get<SpriteRenderer>("Pics2").enabled);
+				Assert.False(Get<SpriteRenderer>("Pics0").enabled);
+
+				// The letters: the first two forward to i and c, the third back from a round to e.
+				host.Do(Ui + "TextUnDisp", Ui + "StageArrow RightBtn", "tap IceBase0", "tap IceTenkey");
+				TapTimes(host, "TenkeyBtn0", 5, "0.3");
+				TapTimes(host, "TenkeyBtn1", 2, "0.3");
+				TapTimes(host, "TenkeyBtn5", 1, "0.3");
+				Assert.Equal("r", Sprite("Number2"));
+				Assert.Null(Text());
+				TapTimes(host, "TenkeyBtn5", 3, "0.3");
+				Assert.Equal(new[] { "i", "c", "e" }, Enumerable.Range(0, 3).Select(i => Sprite("Number" + i)));
+				Assert.Equal(Line(61), Text());
+				Assert.False(Shown("TextCloseBtn"));
+				host.Do("wait 1");
+				Assert.True(Open("IceBase"));
+				Assert.False(Open("IceTenkey"));
+				host.Do("wait 8");
+				Assert.Equal(Line(41), Text());
+				Assert.False(Get<SpriteRenderer>("Base2").enabled);
+				Assert.Equal(1f, Get<SpriteRenderer>("Base3").color.a);
+				Assert.Equal(1f, Get<SpriteRenderer>("Item0").color.a);
+				Assert.True(Shown("IceBase1"));
+				Assert.False(Shown("IceBase0"));
+
+				host.Do(Ui + "TextUnDisp", "tap IceBase1", "tap Item0");
+				Assert.Equal(Line(6), Text());
+				host.Do(Ui + "TextUnDisp", Ui + "GimmicUnDisp", Ui + "UseItem ItemBox0", Ui + "StageArrow RightBtn", Ui + "StageArrow RightBtn");
+				Leave(host, 14);
+			}
+		}
+
+		[Fact]
+		public void Stage15PlayedThrough()
+		{
+			using (var host = Boot("st15"))
+			{
+				NGUI_Toolbar_B toolB = Get<NGUI_Toolbar_B>("Toolbar_B");
+				host.Do(Ui + "StageArrow RightBtn", "tap Base", "tap Pole", "tap PoleUp");
+				TapTimes(host, "PoleBtn", 6);
+				Assert.Equal(0f, Obj("PoleBtn").transform.localEulerAngles.z);
+				Assert.False(Obj("PoleBtn").collider2D.enabled);
+
+				// The views close and the rooms turn two to the left, to the curtain, which opens.
+				host.Do("wait 0.6");
+				Assert.False(Open("PoleUp"));
+				Assert.Equal(3, toolB.StageState);
+				host.Do("wait 1");
+				Assert.Equal(Line(44), Text());
+				Assert.False(Shown("Curtain0"));
+				Assert.True(Shown("Curtain1"));
+				host.Do("wait 2");
+				Assert.Equal(1, toolB.StageState);
+				Assert.True(Open("Pole"));
+
+				host.Do(Ui + "GimmicUnDisp", Ui + "GimmicUnDisp", Ui + "StageArrow LeftBtn", Ui + "StageArrow LeftBtn", "tap TrickPicture");
+				Assert.Equal(Line(43), Text());
+				Assert.True(Open("TrickPicture"));
+
+				// A wrong second reading lights its lamps red; after the third all go blank again.
+				string[] lamps = Enumerable.Range(0, 6).Select(i => "TenkeyLamp" + i).ToArray();
+				foreach (string y in new[] { "-1", "-1" })
+				{
+					host.Do("tilt 0 " + y, "tap TenkeyBtn", "wait 0.3");
+				}
+				Assert.Equal("tenkey_lamp_clear", Sprite("TenkeyLamp3"));
+				Assert.Equal("tenkey_lamp_error", Sprite("TenkeyLamp4"));
+				host.Do("tap TenkeyBtn", "wait 0.3");
+				Assert.Equal(Line(59), Text());
+				Assert.All(lamps, l => Assert.Equal("tenkey_lamp_blanc", Sprite(l)));
+
+				foreach (string y in new[] { "-1", "1", "-1" })
+				{
+					host.Do("tilt 0 " + y, "tap TenkeyBtn", "wait 0.3");
+				}
+				Assert.Equal(Line(60), Text());
+				Assert.All(lamps, l => Assert.Equal("tenkey_lamp_clear", Sprite(l)));
+				host.Do(Ui + "TextUnDisp", Ui + "StageArrow RightBtn");
+				Leave(host, 15);
+			}
+		}
+
+		[Fact]
+		public void Stage16PlayedThrough()
+		{
+			using (var host = Boot("st16"))
+			{
+				host.Do(Ui + "StageArrow RightBtn", "tap Table", "tap Item0");
+				Assert.Equal(Line(45), Text());
+				host.Do(Ui + "TextUnDisp", "tap Note");
+				Assert.Equal(Line(46), Text());
+
+				// The butterfly, dragged onto its mark, stays there and shows the spot for the paper.
+				host.Do(Ui + "TextUnDisp", Ui + "StageArrow RightBtn", "tap Picture1");
+				Assert.False(Shown("Memo"));
+				host.Do("drag Butterfly 1.5 1");
+				Assert.True(Shown("Memo"));
+				Assert.False(Obj("Butterfly").collider2D.enabled);
+				Assert.Equal(new Vector3(1.5f, 1f, 0f), Obj("MiniButterfly").transform.localPosition);
+				host.Do(Ui + "UseItem ItemBox0", "tap Memo");
+				Assert.Equal(Line(47), Text());
+				Assert.True(Get<SpriteRenderer>("Memo1").enabled);
+				Assert.Equal("PictureUp", Obj("Butterfly").transform.parent.name);
+
+				// A wrong second tilt lights its lamps red; after the fifth all go blank again.
+				string[] lamps = Enumerable.Range(0, 10).Select(i => "Lamp" + i).ToArray();
+				foreach (string round in new[] { "RR", "LRL", "RLLRL" })
+				{
+					foreach (char c in round)
+					{
+						host.Do("tilt " + (c == 'R' ? "1" : "-1") + " 0", "tilt 0 0", "wait 1");
+					}
+					host.Do("wait 0.6");
+					if (round == "RR")
+					{
+						Assert.Equal("tenkey_lamp_clear", Sprite("Lamp5"));
+						Assert.Equal("tenkey_lamp_error", Sprite("Lamp6"));
+					}
+					if (round == "LRL")
+					{
+						Assert.Equal(Line(59), Text());
+						Assert.All(lamps, l => Assert.Equal("tenkey_lamp_blanc", Sprite(l)));
+					}
+				}
+				Assert.Equal(Line(60), Text());
+				Assert.All(lamps, l => Assert.Equal("tenkey_lamp_clear", Sprite(l)));
+				host.Do(Ui + "TextUnDisp", Ui + "StageArrow RightBtn", Ui + "StageArrow RightBtn");
+				Leave(host, 16);
+			}
+		}
+
+		[Fact]
+		public void Stage17PlayedThrough()
+		{
+			using (var host = Boot("st17"))
+			{
+				host.Do("tap DoorClose");
+				Assert.Equal(Line(0), Text());
+				host.Do(Ui + "TextUnDisp", Ui + "StageArrow LeftBtn", "tap Item0");
+				Assert.Equal(Line(48), Text());
+				host.Do(Ui + "TextUnDisp", Ui + "StageArrow RightBtn", "tap Shelf", "tap Hock", "tap Item1");
+				Assert.Equal(Line(49), Text());
+				Assert.False(Shown("Hock0"));
+				Assert.False(Shown("Hock1"));
+
+				// The umbrella selected, the clasp tapped: the two become the joined umbrella.
+				host.Do(Ui + "UseItem ItemBox0", "tap UmbrellaHock");
+				NGUI_Toolbar_T toolT = Get<NGUI_Toolbar_T>("Toolbar_T");
+				Assert.Equal("item_umbrella02_1_s", toolT.ItemBox[0].spriteName);
+				Assert.False(toolT.ItemBox[1].enabled);
+				Assert.True(Open("item_umbrella02_1_s"));
+				host.Do("tap Umbrella0");
+				Assert.True(Shown("Umbrella1"));
+				host.Do(Ui + "GimmicItemUnDisp", Ui + "GimmicUnDisp", Ui + "GimmicUnDisp");
+
+				// The umbrella set on the sign shows the book; taking it gives the umbrella back.
+				host.Do(Ui + "StageArrow RightBtn", Ui + "UseItem ItemBox0", "tap Screen0");
+				Assert.True(Shown("Screen1"));
+				Assert.False(toolT.ItemBox[0].enabled);
+				host.Do("tap Item2");
+				Assert.True(Shown("Screen0"));
+				Assert.False(Shown("Item2"));
+				Assert.Equal("item_umbrella02_1_s", toolT.ItemBox[0].spriteName);
+
+				// The safe at 8, 6, 4 turns the blackboard, which drops the ball.
+				host.Do(Ui + "GimmicItemUnDisp", Ui + "GimmicUnDisp", Ui + "GimmicUnDisp", Ui + "StageArrow RightBtn", "tap BaseBall0", "tap Tenkey");
+				TapTimes(host, "TenkeyBtn0", 8);
+				TapTimes(host, "TenkeyBtn1", 6);
+				TapTimes(host, "TenkeyBtn2", 3);
+				Assert.Null(Text());
+				host.Do("tap TenkeyBtn2");
+				Assert.Equal(new[] { "8", "6", "4" }, Enumerable.Range(0, 3).Select(i => Sprite("TenkeyBtn" + i)));
+				Assert.Equal(Line(61), Text());
+				host.Do("wait 1.1");
+				Assert.True(Open("Blackboard"));
+				Assert.False(Shown("UpCloseBtn"));
+				host.Do("wait 1");
+				Assert.True(Shown("BaseAnimationObj2"));
+				Assert.True(Shown("BaseBall1"));
+				Assert.False(Obj("ItemBox0").collider2D.enabled);
+
+				host.Do("tap Item3", "tap Ball0", "tap Item4");
+				Assert.True(Obj("ItemBox0").collider2D.enabled);
+				Assert.Equal(Line(6), Text());
+				Assert.Equal("item_key_s", toolT.ItemBox[1].spriteName);
+				host.Do(Ui + "TextUnDisp", Ui + "GimmicUnDisp", Ui + "UseItem ItemBox1", Ui + "StageArrow RightBtn", Ui + "StageArrow RightBtn");
+				Leave(host, 17);
+			}
+		}
+	}
+}
