@@ -167,10 +167,14 @@ namespace Host
 			return string.Empty;
 		}
 
-		/// <summary>A UI button press: the button's function sent to its target.</summary>
+		/// <summary>
+		/// A UI button press: the button's function sent to its target. As NGUI's button calls its
+		/// target directly, a hidden target is reached too, but a hidden button (one with a
+		/// collider) can't be pressed.
+		/// </summary>
 		private static string Send(string name, string method, string arg)
 		{
-			GameObject go = Named(name);
+			GameObject go = Named(name) ?? Engine.Objects.FirstOrDefault(o => o.name == name && o.collider2D == null);
 			if (go == null)
 			{
 				return "no " + name + " here";
