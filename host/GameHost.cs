@@ -184,7 +184,7 @@ namespace Host
 			return string.Empty;
 		}
 
-		/// <summary>The active objects, as a tree, with what each shows.</summary>
+		/// <summary>The active objects, as a tree, with what each shows and where the world's objects lie.</summary>
 		public static string Look()
 		{
 			var sb = new StringBuilder();
@@ -241,6 +241,10 @@ namespace Host
 			if (go.collider2D != null && !go.collider2D.enabled || go.collider != null && !go.collider.enabled)
 			{
 				sb.Append(" (untouchable)");
+			}
+			if (widget == null && (go.collider2D != null || go.renderer != null))
+			{
+				sb.AppendFormat(CultureInfo.InvariantCulture, " at {0:0.##},{1:0.##}", go.transform.position.x, go.transform.position.y);
 			}
 			sb.AppendLine();
 			foreach (Transform child in go.transform)
