@@ -150,7 +150,7 @@ namespace UnityEngine
 		{
 			while (!done)
 			{
-				if (Engine.time < resumeAt || (waitingFor != null && !waitingFor.done))
+				if (Engine.time + 1e-6 < resumeAt || (waitingFor != null && !waitingFor.done))
 				{
 					return;
 				}
