@@ -32,12 +32,7 @@ namespace Host.Scenes
 			GameObject tenkey = StageFrame.Gimmick("Tenkey", f.Rooms[0], tenkeyUp);
 			SpriteRenderer tenkeyBtn = StageFrame.Gimmick("TenkeyBtn", tenkeyUp).Add<SpriteRenderer>();
 			tenkeyBtn.enabled = false;
-			var lamps = new tk2dSprite[2];
-			for (int i = 0; i < lamps.Length; i++)
-			{
-				lamps[i] = StageFrame.Place("TenkeyLamp" + i, tenkeyUp).Add<tk2dSprite>();
-				lamps[i].SetSprite("tenkey_lamp_blanc");
-			}
+			tk2dSprite[] lamps = StageFrame.Row("TenkeyLamp", tenkeyUp, 2, "tenkey_lamp_blanc");
 			GameObject inputPlace = StageFrame.Place("InputPlace", tenkeyUp);
 
 			// The input field (UI): the GameManager receives what is typed as OnAnswerInput.

@@ -59,12 +59,7 @@ namespace Host.Scenes
 			slot.enabled = false;
 			SpriteRenderer key = StageFrame.Place("TenkeyKey", tenkeyUp).Add<SpriteRenderer>();
 			key.enabled = false;
-			var lamps = new tk2dSprite[2];
-			for (int i = 0; i < lamps.Length; i++)
-			{
-				lamps[i] = StageFrame.Place("TenkeyLamp" + i, tenkeyUp).Add<tk2dSprite>();
-				lamps[i].SetSprite("tenkey_lamp_blanc");
-			}
+			tk2dSprite[] lamps = StageFrame.Row("TenkeyLamp", tenkeyUp, 2, "tenkey_lamp_blanc");
 
 			// The lemon's close-up: the lemon, then turned to show the key in it.
 			GameObject lemonUp = f.ItemCloseUp("item_lemon_01_s");

@@ -24,18 +24,8 @@ namespace Host.Scenes
 			// untouchable until it has grown.
 			GameObject safe = f.CloseUp("Tenkey");
 			GameObject tenkey = StageFrame.Gimmick("Tenkey", f.Rooms[0], safe);
-			var dials = new tk2dSprite[3];
-			for (int i = 0; i < dials.Length; i++)
-			{
-				dials[i] = StageFrame.Gimmick("TenkeyBtn" + i, safe).Add<tk2dSprite>();
-				dials[i].SetSprite("Graphic_0");
-			}
-			var lamps = new tk2dSprite[2];
-			for (int i = 0; i < lamps.Length; i++)
-			{
-				lamps[i] = StageFrame.Place("Lamp" + i, safe).Add<tk2dSprite>();
-				lamps[i].SetSprite("tenkey_lamp_blanc");
-			}
+			tk2dSprite[] dials = StageFrame.Row("TenkeyBtn", safe, 3, "Graphic_0", true);
+			tk2dSprite[] lamps = StageFrame.Row("Lamp", safe, 2, "tenkey_lamp_blanc");
 			SpriteRenderer hole = StageFrame.Gimmick("TenkeyPen", safe).Add<SpriteRenderer>();
 			SpriteRenderer inRoom = StageFrame.Place("TenkeyPenRoom", f.Rooms[0]).Add<SpriteRenderer>();
 			hole.enabled = inRoom.enabled = false;

@@ -34,12 +34,7 @@ namespace Host.Scenes
 				keys[i] = StageFrame.Gimmick("TenkeyBtn" + i, tenkeyUp).Add<SpriteRenderer>();
 				keys[i].enabled = false;
 			}
-			var lamps = new tk2dSprite[2];
-			for (int i = 0; i < lamps.Length; i++)
-			{
-				lamps[i] = StageFrame.Place("Lamp" + i, tenkeyUp).Add<tk2dSprite>();
-				lamps[i].SetSprite("tenkey_lamp_blanc");
-			}
+			tk2dSprite[] lamps = StageFrame.Row("Lamp", tenkeyUp, 2, "tenkey_lamp_blanc");
 			f.Gm.Set("Tenkey", tenkey).Set("TenkeyBtn", keys).Set("Picture", picture).Set("Lamp", lamps);
 		}
 	}

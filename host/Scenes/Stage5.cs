@@ -44,18 +44,8 @@ namespace Host.Scenes
 			// The dial lock beside the door (room 0): three dials and two lamps.
 			GameObject tenkey = f.CloseUp("Tenkey");
 			StageFrame.Gimmick("Tenkey", f.Rooms[0], tenkey);
-			var dials = new tk2dSprite[3];
-			for (int i = 0; i < dials.Length; i++)
-			{
-				dials[i] = StageFrame.Gimmick("TenkeyBtn" + i, tenkey).Add<tk2dSprite>();
-				dials[i].SetSprite("0");
-			}
-			var lamps = new tk2dSprite[2];
-			for (int i = 0; i < lamps.Length; i++)
-			{
-				lamps[i] = StageFrame.Place("Lamp" + i, tenkey).Add<tk2dSprite>();
-				lamps[i].SetSprite("tenkey_lamp_blanc");
-			}
+			tk2dSprite[] dials = StageFrame.Row("TenkeyBtn", tenkey, 3, "0", true);
+			tk2dSprite[] lamps = StageFrame.Row("Lamp", tenkey, 2, "tenkey_lamp_blanc");
 
 			f.Gm.Set("TeapotUpObj", new[] { teapot0, teapot1 }).Set("Plate", plate).Set("PlateBase", plateBase)
 				.Set("Mask", mask).Set("PlateShadow", shadow).Set("TenkeyBtn", dials).Set("Lamp", lamps);

@@ -73,12 +73,7 @@ namespace Host.Scenes
 			{
 				s.enabled = false;
 			}
-			var lamps = new tk2dSprite[2];
-			for (int i = 0; i < lamps.Length; i++)
-			{
-				lamps[i] = StageFrame.Place("Lamp" + i, tenkey).Add<tk2dSprite>();
-				lamps[i].SetSprite("tenkey_lamp_blanc");
-			}
+			tk2dSprite[] lamps = StageFrame.Row("Lamp", tenkey, 2, "tenkey_lamp_blanc");
 
 			f.Gm.Set("Item", new[] { magnet, outside, brought }).Set("TableMagnet", tableMagnet).Set("Shelf", shelfBtn)
 				.Set("ShelfHelicoptr", new[] { shelfHeli0, shelfHeli1 }).Set("Block", block)

@@ -55,12 +55,7 @@ namespace Host.Scenes
 			// The pendulum lock: the pendulum and a lamp for each of its four swings.
 			GameObject furiko = StageFrame.Place("Furiko", boxTenkey);
 			furiko.Add<SpriteRenderer>();
-			var lamps = new tk2dSprite[4];
-			for (int i = 0; i < lamps.Length; i++)
-			{
-				lamps[i] = StageFrame.Place("Lamp" + i, boxTenkey).Add<tk2dSprite>();
-				lamps[i].SetSprite("tenkey_lamp_blanc");
-			}
+			tk2dSprite[] lamps = StageFrame.Row("Lamp", boxTenkey, 4, "tenkey_lamp_blanc");
 
 			// The keypad beside the door (room 0): three buttons that light while pressed, two lamps.
 			GameObject tenkey = f.CloseUp("Tenkey");
@@ -71,12 +66,7 @@ namespace Host.Scenes
 				buttons[i] = StageFrame.Gimmick("TenkeyBtn" + i, tenkey).Add<SpriteRenderer>();
 				buttons[i].enabled = false;
 			}
-			var tenkeyLamps = new tk2dSprite[2];
-			for (int i = 0; i < tenkeyLamps.Length; i++)
-			{
-				tenkeyLamps[i] = StageFrame.Place("TenkeyLamp" + i, tenkey).Add<tk2dSprite>();
-				tenkeyLamps[i].SetSprite("tenkey_lamp_blanc");
-			}
+			tk2dSprite[] tenkeyLamps = StageFrame.Row("TenkeyLamp", tenkey, 2, "tenkey_lamp_blanc");
 
 			f.Gm.Set("Pen", pen).Set("Box", boxBtn).Set("BoxTenkey", boxTenkey).Set("Tenkey", tenkeyBtn).Set("TenkeyBtn", buttons)
 				.Set("TenkeyLamp", tenkeyLamps).Set("Ballon", ballon).Set("BallonColor", colors).Set("Item", new[] { pencil })

@@ -210,6 +210,21 @@ namespace Host.Scenes
 			return go;
 		}
 
+		/// <summary>
+		/// n tk2d sprites named name0, name1 … at the parent's next free places, each showing the
+		/// sprite: tappable gimmicks (dials) or plain (lamps).
+		/// </summary>
+		public static tk2dSprite[] Row(string name, GameObject parent, int n, string sprite, bool gimmick = false)
+		{
+			var row = new tk2dSprite[n];
+			for (int i = 0; i < n; i++)
+			{
+				row[i] = (gimmick ? Gimmick(name + i, parent) : Place(name + i, parent)).Add<tk2dSprite>();
+				row[i].SetSprite(sprite);
+			}
+			return row;
+		}
+
 		/// <summary>An object at the next free place of its parent: seven to a row, 5 apart.</summary>
 		public static GameObject Place(string name, GameObject parent)
 		{
