@@ -18,15 +18,15 @@ namespace Host.Scenes
 			GameObject chicken = f.CloseUp("Chicken");
 			f.Rooms[1].transform.FindChild("Table").GetComponent<GimmicEventBase>().Set("UpObj", chicken);
 
-			SpriteRenderer chick0 = Art(StageFrame.Gimmick("Item0", shelf));
-			SpriteRenderer chick1 = Art(StageFrame.Gimmick("Item1", tree));
+			SpriteRenderer chick0 = StageFrame.Gimmick("Item0", shelf).Add<SpriteRenderer>();
+			SpriteRenderer chick1 = StageFrame.Gimmick("Item1", tree).Add<SpriteRenderer>();
 
 			// The plain chicken and, at its place, the egg chicken: hidden and untouchable until both
 			// chicks sit on it; tapping it (Item2) gives the key.
-			SpriteRenderer hen = Art(StageFrame.Place("Hen", chicken));
+			SpriteRenderer hen = StageFrame.Place("Hen", chicken).Add<SpriteRenderer>();
 			GameObject eggHen = StageFrame.Gimmick("Item2", chicken);
 			eggHen.transform.localPosition = hen.transform.localPosition;
-			SpriteRenderer egg = Art(eggHen);
+			SpriteRenderer egg = eggHen.Add<SpriteRenderer>();
 			egg.enabled = false;
 			eggHen.collider2D.enabled = false;
 
@@ -35,9 +35,9 @@ namespace Host.Scenes
 			var chick = new SpriteRenderer[6];
 			for (int i = 0; i < 2; i++)
 			{
-				chick[i] = Art(StageFrame.Place("ChickOn" + i, chicken));
-				chick[i + 2] = Art(StageFrame.Gimmick("Chicken" + (i + 1), chicken));
-				chick[i + 4] = Art(StageFrame.Place("ChickRoom" + i, f.Rooms[1]));
+				chick[i] = StageFrame.Place("ChickOn" + i, chicken).Add<SpriteRenderer>();
+				chick[i + 2] = StageFrame.Gimmick("Chicken" + (i + 1), chicken).Add<SpriteRenderer>();
+				chick[i + 4] = StageFrame.Place("ChickRoom" + i, f.Rooms[1]).Add<SpriteRenderer>();
 			}
 			foreach (SpriteRenderer c in chick)
 			{
@@ -47,11 +47,6 @@ namespace Host.Scenes
 			f.ItemCloseUp("item_chick_01_s");
 			f.ItemCloseUp("item_chick_02_s");
 			f.Gm.Set("Item", new[] { chick0, chick1, egg }).Set("Chick", chick).Set("Chicken", new[] { hen, egg });
-		}
-
-		private static SpriteRenderer Art(GameObject go)
-		{
-			return go.Add<SpriteRenderer>();
 		}
 	}
 }
