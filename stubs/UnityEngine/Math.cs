@@ -109,10 +109,7 @@ namespace UnityEngine
 
 	public static class Random
 	{
-		private static System.Random random = new System.Random();
-
-		/// <summary>Seeds the generator, so a run can be repeated.</summary>
-		public static void InitState(int seed) { random = new System.Random(seed); }
+		private static readonly System.Random random = new System.Random();
 
 		public static int Range(int min, int max) { return max <= min ? min : random.Next(min, max); }
 		public static float Range(float min, float max) { return min + (float)random.NextDouble() * (max - min); }

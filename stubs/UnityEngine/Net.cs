@@ -28,7 +28,6 @@ namespace UnityEngine
 
 		public string text { get; private set; }
 		public string error { get; private set; }
-		public bool isDone { get { return true; } }
 
 		public WWW(string url) : this(url, null)
 		{

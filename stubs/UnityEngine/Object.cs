@@ -75,11 +75,6 @@ namespace UnityEngine
 			return null;
 		}
 
-		public static T FindObjectOfType<T>() where T : Object
-		{
-			return (T)FindObjectOfType(typeof(T));
-		}
-
 		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
 		{
 			GameObject clone = (GameObject)Instantiate(original);
@@ -94,33 +89,21 @@ namespace UnityEngine
 		/// </summary>
 		public static Object Instantiate(Object original)
 		{
-			GameObject source = original as GameObject ?? ((Component)original).gameObject;
+			var source = (GameObject)original;
 			var map = new Dictionary<Object, Object>();
 			Engine.building++;
-			GameObject clone;
-			try
+			GameObject clone = Clone(source, null, map);
+			foreach (var pair in map)
 			{
-				clone = Clone(source, null, map);
-				foreach (var pair in map)
+				if (pair.Key is MonoBehaviour)
 				{
-					if (pair.Key is MonoBehaviour)
-					{
-						CopyFields(pair.Key, pair.Value, map);
-					}
+					CopyFields(pair.Key, pair.Value, map);
 				}
-				clone.name = source.name + "(Clone)";
 			}
-			finally
-			{
-				Engine.building--;
-			}
+			clone.name = source.name + "(Clone)";
+			Engine.building--;
 			Engine.AwakePending();
-			return original is GameObject ? clone : map[original];
-		}
-
-		public static T Instantiate<T>(T original) where T : Object
-		{
-			return (T)Instantiate((Object)original);
+			return clone;
 		}
 
 		private static GameObject Clone(GameObject source, Transform parent, Dictionary<Object, Object> map)

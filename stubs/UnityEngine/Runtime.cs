@@ -7,9 +7,7 @@ namespace UnityEngine
 {
 	public static class Time
 	{
-		public static float time { get { return (float)Engine.time; } }
 		public static float timeSinceLevelLoad { get { return (float)Engine.levelTime; } }
-		public static float deltaTime { get { return Engine.FrameTime; } }
 	}
 
 	public static class Application
@@ -36,11 +34,7 @@ namespace UnityEngine
 
 	public enum AndroidActivityIndicatorStyle
 	{
-		DontShow = -1,
-		Large = 0,
-		InversedLarge = 1,
-		Small = 2,
-		InversedSmall = 3
+		Small = 2
 	}
 
 	public static class Handheld
@@ -127,13 +121,11 @@ namespace UnityEngine
 		Began,
 		Moved,
 		Stationary,
-		Ended,
-		Canceled
+		Ended
 	}
 
 	public struct Touch
 	{
-		public int fingerId;
 		public Vector2 position;
 		public TouchPhase phase;
 	}
