@@ -14,20 +14,17 @@ namespace GameServerStub
 	public class GameServer : IDisposable
 	{
 		private readonly HttpListener listener = new HttpListener();
-		private readonly string settings;
 
 		/// <summary>Every request but the examination, as "PATH?QUERY" then the form fields.</summary>
 		public readonly List<string> Requests = new List<string>();
 
 		public string BaseURL { get; private set; }
 
-		public GameServer() : this(DefaultSettings())
-		{
-		}
+		/// <summary>The settings XML it serves: settings.xml, unless changed.</summary>
+		public string Settings = DefaultSettings();
 
-		public GameServer(string settingsXml)
+		public GameServer()
 		{
-			settings = settingsXml;
 			var probe = new TcpListener(IPAddress.Loopback, 0);
 			probe.Start();
 			int port = ((IPEndPoint)probe.LocalEndpoint).Port;
@@ -68,7 +65,7 @@ namespace GameServerStub
 				}
 				else if (path == "init_and.php")
 				{
-					answer = settings;
+					answer = Settings;
 				}
 				else
 				{

@@ -60,5 +60,24 @@ namespace Game.Tests
 				Assert.Contains(Engine.Errors, e => e.StartsWith("LoadXML Err!!!"));
 			}
 		}
+	
+
+		[Fact]
+		public void ABadAdBlockFallsBackOnItsOwnAndKeepsTheGameSettings()
+		{
+			using (var host = new GameHost())
+			{
+				host.Server.Settings = host.Server.Settings.Replace("<actadrate>30</actadrate>", "<actadrate>often</actadrate>");
+				host.Boot();
+
+				Assert.Equal("nend,goodad", PlayerPrefs.GetString("interstitialmode"));
+				Assert.Equal(0, PlayerPrefs.GetInt("actadRate"));
+				Assert.Equal("com.app.supp.aaaaaa", PlayerPrefs.GetString("actadPackage"));
+				Assert.Equal("https://store.example/app?from=line", PlayerPrefs.GetString("lineurl"));
+				Assert.Equal(20, PlayerPrefs.GetInt("toolpos"));
+				Assert.Contains(Engine.Errors, e => e.StartsWith("AppliSetting Err!!!"));
+				Assert.Equal("Title", Application.loadedLevelName);
+			}
+		}
 	}
 }
