@@ -268,7 +268,7 @@ namespace Game.Tests
 				host.Do("tap Bench", "tap BenchUp0", "tap Item0", "send \"UI Root\" TextUnDisp", "send \"UI Root\" GimmicUnDisp",
 					"send \"UI Root\" UseItem ItemBox0", "tap DoorClose", "tap DoorOpen");
 				Assert.True(Obj("Clear").collider2D.enabled);
-				host.Do("tap Clear", "wait 1");
+				host.Do("send Clear ClearBtnPush", "wait 1");
 				Assert.Equal(5, PlayerPrefs.GetInt("ClearStageNo"));
 				Assert.Equal("clear", PlayerPrefs.GetString("ClearStage_1"));
 				Assert.Contains(host.Server.Requests, r => r.StartsWith("log.php") && r.EndsWith("launch=0&clearstage=1"));
