@@ -5,13 +5,11 @@ using UnityEngine;
 
 public class WebViewObject : MonoBehaviour
 {
-	private Action<string> callback;
-
 	public bool visibility { get; private set; }
 
+	/// <summary>The page never calls back: there is no page script here.</summary>
 	public void Init(Action<string> cb)
 	{
-		callback = cb;
 	}
 
 	public void LoadURLWithData(string url)
