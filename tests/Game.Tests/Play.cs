@@ -8,6 +8,39 @@ namespace Game.Tests
 	/// <summary>Starts the game through the host and plays it with the commands a user types.</summary>
 	public static class Play
 	{
+		/// <summary>The stage screen's buttons: the message's close, the close-up's close, the room arrows.</summary>
+		public const string Close = "send \"UI Root\" TextUnDisp", Back = "send \"UI Root\" GimmicUnDisp",
+			Right = "send \"UI Root\" StageArrow RightBtn", Left = "send \"UI Root\" StageArrow LeftBtn";
+
+		/// <summary>The item slot's button.</summary>
+		public static string Use(int slot)
+		{
+			return "send \"UI Root\" UseItem ItemBox" + slot;
+		}
+
+		public static void TapTimes(GameHost host, string name, int times, string wait = "0")
+		{
+			for (int i = 0; i < times; i++)
+			{
+				host.Do("tap " + name, "wait " + wait);
+			}
+		}
+
+		/// <summary>Through the open door to the clear popup, the stage saved, no error on the way.</summary>
+		public static void Leave(GameHost host, int stage)
+		{
+			host.Do("tap DoorOpen", "tap Clear", "wait 1");
+			Assert.True(Shown("Rectangle"));
+			Assert.Equal("clear", PlayerPrefs.GetString("ClearStage_" + stage));
+			Assert.Empty(Engine.Errors);
+		}
+
+		/// <summary>The sprite a tk2d sprite shows.</summary>
+		public static string Sprite(string name)
+		{
+			return Get<tk2dSprite>(name).GetCurrentSpriteDef().name;
+		}
+
 		public static GameHost Boot(string scene = null)
 		{
 			var host = new GameHost();

@@ -123,10 +123,8 @@ namespace Game.Tests
 				Assert.Equal("item_key_s", Get<NGUI_Toolbar_T>("Toolbar_T").ItemBox[0].spriteName);
 
 				host.Do("send \"UI Root\" TextUnDisp", "send \"UI Root\" GimmicUnDisp", "send \"UI Root\" GimmicUnDisp",
-					"send \"UI Root\" UseItem ItemBox0", "tap DoorClose", "tap DoorOpen", "tap Clear", "wait 1");
-				Assert.Equal("clear", PlayerPrefs.GetString("ClearStage_12"));
-				Assert.True(Shown("Rectangle"));
-				Assert.Empty(Engine.Errors);
+					"send \"UI Root\" UseItem ItemBox0", "tap DoorClose");
+				Leave(host, 12);
 			}
 		}
 
@@ -167,10 +165,8 @@ namespace Game.Tests
 				Assert.Equal(Line(60), Text());
 				Assert.Equal("tenkey_lamp_clear", Lamp(1));
 				Assert.True(Get<SpriteRenderer>("TenkeyKey").enabled);
-				host.Do("send \"UI Root\" TextUnDisp", "tap DoorClose", "tap DoorOpen", "tap Clear", "wait 1");
-				Assert.Equal("clear", PlayerPrefs.GetString("ClearStage_13"));
-				Assert.True(Shown("Rectangle"));
-				Assert.Empty(Engine.Errors);
+				host.Do("send \"UI Root\" TextUnDisp", "tap DoorClose");
+				Leave(host, 13);
 			}
 		}
 	}

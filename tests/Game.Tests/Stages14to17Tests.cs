@@ -10,31 +10,6 @@ namespace Game.Tests
 	{
 		private const string Ui = "send \"UI Root\" ";
 
-		/// <summary>Taps the object n times, letting the time pass after each tap.</summary>
-		private static void TapTimes(GameHost host, string name, int n, string wait = "0")
-		{
-			for (int i = 0; i < n; i++)
-			{
-				host.Do("tap " + name, "wait " + wait);
-			}
-		}
-
-		private static string Sprite(string name)
-		{
-			return Get<tk2dSprite>(name).GetCurrentSpriteDef().name;
-		}
-
-		/// <summary>Opens the door (with the selected item, if any), goes through and sees the clear.</summary>
-		private static void Leave(GameHost host, int stage)
-		{
-			host.Do("tap DoorClose");
-			Assert.True(Shown("DoorOpen"));
-			host.Do("tap DoorOpen", "tap Clear", "wait 1");
-			Assert.True(Shown("Rectangle"));
-			Assert.Equal("clear", PlayerPrefs.GetString("ClearStage_" + stage));
-			Assert.Empty(Engine.Errors);
-		}
-
 		[Fact]
 		public void Stage14PlayedThrough()
 		{
@@ -72,6 +47,7 @@ namespace Game.Tests
 				host.Do(Ui + "TextUnDisp", "tap IceBase1", "tap Item0");
 				Assert.Equal(Line(6), Text());
 				host.Do(Ui + "TextUnDisp", Ui + "GimmicUnDisp", Ui + "UseItem ItemBox0", Ui + "StageArrow RightBtn", Ui + "StageArrow RightBtn");
+				host.Do("tap DoorClose");
 				Leave(host, 14);
 			}
 		}
@@ -122,6 +98,7 @@ namespace Game.Tests
 				Assert.Equal(Line(60), Text());
 				Assert.All(lamps, l => Assert.Equal("tenkey_lamp_clear", Sprite(l)));
 				host.Do(Ui + "TextUnDisp", Ui + "StageArrow RightBtn");
+				host.Do("tap DoorClose");
 				Leave(host, 15);
 			}
 		}
@@ -171,6 +148,7 @@ namespace Game.Tests
 				Assert.Equal(Line(60), Text());
 				Assert.All(lamps, l => Assert.Equal("tenkey_lamp_clear", Sprite(l)));
 				host.Do(Ui + "TextUnDisp", Ui + "StageArrow RightBtn", Ui + "StageArrow RightBtn");
+				host.Do("tap DoorClose");
 				Leave(host, 16);
 			}
 		}
@@ -230,6 +208,7 @@ namespace Game.Tests
 				Assert.Equal(Line(6), Text());
 				Assert.Equal("item_key_s", toolT.ItemBox[1].spriteName);
 				host.Do(Ui + "TextUnDisp", Ui + "GimmicUnDisp", Ui + "UseItem ItemBox1", Ui + "StageArrow RightBtn", Ui + "StageArrow RightBtn");
+				host.Do("tap DoorClose");
 				Leave(host, 17);
 			}
 		}

@@ -8,36 +8,6 @@ namespace Game.Tests
 {
 	public class Stages18to20Tests
 	{
-		private const string Close = "send \"UI Root\" TextUnDisp", Back = "send \"UI Root\" GimmicUnDisp",
-			Right = "send \"UI Root\" StageArrow RightBtn", Left = "send \"UI Root\" StageArrow LeftBtn";
-
-		private static string Use(int slot)
-		{
-			return "send \"UI Root\" UseItem ItemBox" + slot;
-		}
-
-		private static void Tap(Host.GameHost host, string name, int times)
-		{
-			for (int i = 0; i < times; i++)
-			{
-				host.Do("tap " + name);
-			}
-		}
-
-		private static string Sprite(string name)
-		{
-			return Get<tk2dSprite>(name).GetCurrentSpriteDef().name;
-		}
-
-		/// <summary>Through the open door to the clear popup.</summary>
-		private static void Leave(Host.GameHost host, int stage)
-		{
-			host.Do("tap DoorOpen", "tap Clear", "wait 1");
-			Assert.True(Shown("Rectangle"));
-			Assert.Equal("clear", PlayerPrefs.GetString("ClearStage_" + stage));
-			Assert.Empty(Engine.Errors);
-		}
-
 		/// <summary>
 		/// The cells to tap, from the layout the shuffle left, to a picture the code takes as solved
 		/// (its pieces in order, or with 0 and 7 swapped), in one tap or more; piece 5 is the gap.
@@ -90,9 +60,9 @@ namespace Game.Tests
 				host.Do(Close, Right, "tap Base", "tap Item0");
 				Assert.Equal(Line(50), Text());
 				host.Do(Close, Back, Left, "tap Tenkey");
-				Tap(host, "TenkeyBtn0", 3);
-				Tap(host, "TenkeyBtn1", 1);
-				Tap(host, "TenkeyBtn2", 4);
+				TapTimes(host, "TenkeyBtn0", 3);
+				TapTimes(host, "TenkeyBtn1", 1);
+				TapTimes(host, "TenkeyBtn2", 4);
 				Assert.Equal("Graphic_4", Sprite("TenkeyBtn2"));
 				Assert.Null(Text());
 				host.Do("tap TenkeyBtn2");
@@ -234,8 +204,8 @@ namespace Game.Tests
 				Assert.False(Get<SpriteRenderer>("BottleBtn").enabled);
 				Assert.True(Obj("BottleBtn").collider2D.enabled);
 				Assert.Null(Text());
-				Tap(host, "Bottle1", 4);
-				Tap(host, "Bottle2", 4);
+				TapTimes(host, "Bottle1", 4);
+				TapTimes(host, "Bottle2", 4);
 				Assert.Equal("B5", Sprite("Bottle2"));
 				host.Do("tap BottleBtn", "wait 0.3");
 				Assert.Equal(Line(60), Text());

@@ -6,23 +6,6 @@ namespace Game.Tests
 {
 	public class Stages2to4Tests
 	{
-		private const string Close = "send \"UI Root\" TextUnDisp", Back = "send \"UI Root\" GimmicUnDisp",
-			Right = "send \"UI Root\" StageArrow RightBtn", Left = "send \"UI Root\" StageArrow LeftBtn";
-
-		private static string Use(int slot)
-		{
-			return "send \"UI Root\" UseItem ItemBox" + slot;
-		}
-
-		/// <summary>Through the open door to the clear popup.</summary>
-		private static void Leave(Host.GameHost host, int stage)
-		{
-			host.Do("tap DoorOpen", "tap Clear", "wait 1");
-			Assert.True(Shown("Rectangle"));
-			Assert.Equal("clear", PlayerPrefs.GetString("ClearStage_" + stage));
-			Assert.Empty(Engine.Errors);
-		}
-
 		[Fact]
 		public void Stage2PlayedThrough()
 		{

@@ -7,14 +7,6 @@ namespace Game.Tests
 {
 	public class Stages5to7Tests
 	{
-		private const string TextClose = "send \"UI Root\" TextUnDisp", UpClose = "send \"UI Root\" GimmicUnDisp";
-		private const string Right = "send \"UI Root\" StageArrow RightBtn", Left = "send \"UI Root\" StageArrow LeftBtn";
-
-		private static string Sprite(string name)
-		{
-			return Get<tk2dSprite>(name).GetCurrentSpriteDef().name;
-		}
-
 		/// <summary>The tappable one of the objects of that name (a close-up may share it).</summary>
 		private static GameObject Gimmick(string name)
 		{
@@ -29,13 +21,6 @@ namespace Game.Tests
 			}
 		}
 
-		private static void Cleared(Host.GameHost host, int stage)
-		{
-			host.Do(TextClose, "tap DoorClose", "tap DoorOpen", "tap Clear", "wait 1");
-			Assert.Equal("clear", PlayerPrefs.GetString("ClearStage_" + stage));
-			Assert.True(Shown("Rectangle"));
-			Assert.Empty(Engine.Errors);
-		}
 
 		[Fact]
 		public void Stage5PlayedThrough()
@@ -46,22 +31,22 @@ namespace Game.Tests
 				Assert.Equal(Line(0), Text());
 				Assert.False(Shown("DoorOpen"));
 
-				host.Do(TextClose, Right, "tap Table", "tap Teapot", "tap TeapotUp0");
+				host.Do(Close, Right, "tap Table", "tap Teapot", "tap TeapotUp0");
 				Assert.Equal(Line(12), Text());
 				Assert.True(Open("Teapot"));
 				host.Do("tap TeapotUp1");
 				Assert.Null(Text());
 				Assert.True(Shown("TeapotUp0"));
-				host.Do(UpClose);
+				host.Do(Back);
 				Assert.True(Open("Table"));
 
-				host.Do(UpClose, Left, "tap Shelf", "tap Pot", "tap UpPot");
+				host.Do(Back, Left, "tap Shelf", "tap Pot", "tap UpPot");
 				Assert.Equal(Line(14), Text());
-				host.Do(TextClose);
+				host.Do(Close);
 				Assert.True(Open("Pot"));
 
 				// The base under the plate is reached only once the plate is lifted off it.
-				host.Do(UpClose, UpClose, Right, Right, "tap Statue");
+				host.Do(Back, Back, Right, Right, "tap Statue");
 				Assert.False(Gimmick("PlateBase").collider2D.enabled);
 				host.Do("tap PlateBase");
 				Assert.Null(Text());
@@ -69,10 +54,10 @@ namespace Game.Tests
 				Assert.False(Get<SpriteRenderer>("Mask").enabled);
 				host.Do("tap PlateBase");
 				Assert.Equal(Line(13), Text());
-				host.Do(TextClose, "tap Plate");
+				host.Do(Close, "tap Plate");
 				Assert.True(Get<SpriteRenderer>("PlateShadow").enabled);
 
-				host.Do(UpClose, Left, Left, "tap Tenkey", "tap TenkeyBtn0");
+				host.Do(Back, Left, Left, "tap Tenkey", "tap TenkeyBtn0");
 				host.Do(Enumerable.Repeat("tap TenkeyBtn1", 4).Concat(Enumerable.Repeat("tap TenkeyBtn2", 6)).ToArray());
 				Assert.Equal("6", Sprite("TenkeyBtn2"));
 				Assert.Equal("tenkey_lamp_blanc", Sprite("Lamp0"));
@@ -80,7 +65,8 @@ namespace Game.Tests
 				Assert.Equal("tenkey_lamp_clear", Sprite("Lamp1"));
 				Assert.Equal(Line(60), Text());
 				Assert.False(Obj("TenkeyBtn0").collider2D.enabled);
-				Cleared(host, 5);
+				host.Do(Close, "tap DoorClose");
+				Leave(host, 5);
 			}
 		}
 
@@ -91,15 +77,15 @@ namespace Game.Tests
 			{
 				host.Do("load st6", "wait 3", "tap DoorClose");
 				Assert.Equal(Line(0), Text());
-				host.Do(TextClose, "tap Shelf", "tap Item1");
+				host.Do(Close, "tap Shelf", "tap Item1");
 				Assert.Equal(Line(15), Text());
 
-				host.Do(TextClose, Right, "tap TableBtm", "tap Item0");
+				host.Do(Close, Right, "tap TableBtm", "tap Item0");
 				Assert.Equal(Line(18), Text());
 				Assert.False(Get<SpriteRenderer>("TableMagnet").enabled);
 
 				// The magnet becomes the helicopter's foot, and it flies off on its own.
-				host.Do(TextClose, UpClose, Left, "tap Shelf", "tap Helicopter", "tap HelicopterUp0");
+				host.Do(Close, Back, Left, "tap Shelf", "tap Helicopter", "tap HelicopterUp0");
 				Assert.True(Shown("HelicopterUp0"));
 				host.Do("send \"UI Root\" UseItem ItemBox0", "tap HelicopterUp0");
 				Assert.Equal(Line(16), Text());
@@ -125,7 +111,7 @@ namespace Game.Tests
 				host.Do("tap Item2");
 				Assert.Equal(Line(17), Text());
 				Assert.False(Obj("Block").activeSelf);
-				host.Do(TextClose, "tap HelicopterUp1", "send \"UI Root\" GimmicItemUnDisp", UpClose, UpClose, "tap Tenkey",
+				host.Do(Close, "tap HelicopterUp1", "send \"UI Root\" GimmicItemUnDisp", Back, Back, "tap Tenkey",
 					"send \"UI Root\" UseItem ItemBox0", "tap TenkeyBlock");
 				Assert.True(Get<SpriteRenderer>("TenkeyBlock").enabled);
 				Assert.Equal("tenkey_lamp_blanc", Sprite("Lamp0"));
@@ -133,7 +119,8 @@ namespace Game.Tests
 				Assert.True(Get<SpriteRenderer>("RoomMagnet").enabled);
 				Assert.Equal("tenkey_lamp_clear", Sprite("Lamp0"));
 				Assert.Equal(Line(60), Text());
-				Cleared(host, 6);
+				host.Do(Close, "tap DoorClose");
+				Leave(host, 6);
 			}
 		}
 
@@ -147,14 +134,14 @@ namespace Game.Tests
 				Assert.False(Get<SpriteRenderer>("Pen").enabled);
 
 				// The pencil rubbed over the blank note brings out the pendulum's signs.
-				host.Do(TextClose, UpClose, Left, "tap Shelf", "tap Note");
+				host.Do(Close, Back, Left, "tap Shelf", "tap Note");
 				Assert.Null(Text());
 				host.Do("send \"UI Root\" UseItem ItemBox0", "tap Note", "wait 0.6");
 				Assert.Equal(1f, Get<SpriteRenderer>("Note").color.a);
 				Assert.Equal(Line(20), Text());
 
 				// The box's pendulum swings with the device: left, right, left, left.
-				host.Do(TextClose, Right, "tap Box", "tap BoxUp0");
+				host.Do(Close, Right, "tap Box", "tap BoxUp0");
 				string[] swings = { "-1", "1", "-1", "-1" };
 				for (int i = 0; i < swings.Length; i++)
 				{
@@ -166,11 +153,11 @@ namespace Game.Tests
 				Assert.All(new[] { "BallonRed", "BallonBlue", "BallonPurpule" }, b => Assert.True(Obj(b).activeSelf));
 				Assert.False(Obj("BoxUp0").activeSelf);
 				Assert.True(Get<SpriteRenderer>("Ballon0").enabled);
-				host.Do(TextClose, "tap Box", "tap BallonBlue");
+				host.Do(Close, "tap Box", "tap BallonBlue");
 				Assert.Equal(Line(21), Text());
 
 				// The keypad by the door: a wrong code first, then 0, 2, 2, 1, 0.
-				host.Do(TextClose, Left, "tap Tenkey");
+				host.Do(Close, Left, "tap Tenkey");
 				Keys(host, "00000");
 				Assert.Equal(Line(59), Text());
 				Assert.Equal("tenkey_lamp_error", Sprite("TenkeyLamp0"));
@@ -180,7 +167,8 @@ namespace Game.Tests
 				Assert.Equal("tenkey_lamp_clear", Sprite("TenkeyLamp1"));
 				Assert.Equal(Line(60), Text());
 				Assert.False(Gimmick("Tenkey").collider2D.enabled);
-				Cleared(host, 7);
+				host.Do(Close, "tap DoorClose");
+				Leave(host, 7);
 			}
 		}
 	}

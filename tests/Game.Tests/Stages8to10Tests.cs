@@ -15,11 +15,6 @@ namespace Game.Tests
 			return buttons.SelectMany(b => new[] { "tap " + b, "wait 0.3" }).ToArray();
 		}
 
-		private static string Sprite(string name)
-		{
-			return Get<tk2dSprite>(name).GetCurrentSpriteDef().name;
-		}
-
 		[Fact]
 		public void Stage8PlayedThrough()
 		{
@@ -67,10 +62,8 @@ namespace Game.Tests
 				Assert.Equal(Line(60), Text());
 				Assert.False(Obj("TenkeyBtn0").collider2D.enabled);
 
-				host.Do(UI + "TextUnDisp", "tap DoorClose", "tap DoorOpen", "tap Clear", "wait 1");
-				Assert.True(Shown("Rectangle"));
-				Assert.Equal("clear", PlayerPrefs.GetString("ClearStage_8"));
-				Assert.Empty(Engine.Errors);
+				host.Do(Close, "tap DoorClose");
+				Leave(host, 8);
 			}
 		}
 
@@ -117,10 +110,8 @@ namespace Game.Tests
 				Assert.Equal("tenkey_lamp_clear", Sprite("TenkeyLamp1"));
 				Assert.Equal(Line(60), Text());
 
-				host.Do(UI + "TextUnDisp", "tap DoorClose", "tap DoorOpen", "tap Clear", "wait 1");
-				Assert.True(Shown("Rectangle"));
-				Assert.Equal("clear", PlayerPrefs.GetString("ClearStage_9"));
-				Assert.Empty(Engine.Errors);
+				host.Do(Close, "tap DoorClose");
+				Leave(host, 9);
 			}
 		}
 
@@ -182,10 +173,7 @@ namespace Game.Tests
 				Assert.Equal("item_key_s", Get<NGUI_Toolbar_T>("Toolbar_T").ItemBox[1].spriteName);
 				host.Do(UI + "TextUnDisp", UI + "GimmicUnDisp", UI + "GimmicUnDisp", UI + "UseItem ItemBox1", "tap DoorClose");
 				Assert.False(Get<NGUI_Toolbar_T>("Toolbar_T").ItemBox[1].enabled);
-				host.Do("tap DoorOpen", "tap Clear", "wait 1");
-				Assert.True(Shown("Rectangle"));
-				Assert.Equal("clear", PlayerPrefs.GetString("ClearStage_10"));
-				Assert.Empty(Engine.Errors);
+				Leave(host, 10);
 			}
 		}
 	}
