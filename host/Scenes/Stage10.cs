@@ -56,12 +56,7 @@ namespace Host.Scenes
 			GameObject eggUp = f.ItemCloseUp("item_egg01_s");
 			GameObject closed = StageFrame.Gimmick("Egg0", eggUp);
 			GameObject open = Obj("Egg1", eggUp, 0f, -5f);
-			var buttons = new SpriteRenderer[4];
-			for (int i = 0; i < buttons.Length; i++)
-			{
-				buttons[i] = StageFrame.Gimmick("EggBtn" + i, open).Add<SpriteRenderer>();
-				buttons[i].enabled = false;
-			}
+			SpriteRenderer[] buttons = StageFrame.Keys("EggBtn", open, 4);
 			open.SetActive(false);
 			GameObject key = StageFrame.Gimmick("Item2", eggUp);
 			SpriteRenderer keyItem = key.Add<SpriteRenderer>();

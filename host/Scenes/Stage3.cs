@@ -27,13 +27,7 @@ namespace Host.Scenes
 
 			GameObject tenkeyUp = f.CloseUp("Tenkey");
 			GameObject tenkey = StageFrame.Gimmick("Tenkey", f.Rooms[0], tenkeyUp);
-			var keys = new SpriteRenderer[4];
-			for (int i = 0; i < keys.Length; i++)
-			{
-				// The lit key, shown for a moment at each press.
-				keys[i] = StageFrame.Gimmick("TenkeyBtn" + i, tenkeyUp).Add<SpriteRenderer>();
-				keys[i].enabled = false;
-			}
+			SpriteRenderer[] keys = StageFrame.Keys("TenkeyBtn", tenkeyUp, 4);
 			tk2dSprite[] lamps = StageFrame.Row("Lamp", tenkeyUp, 2, "tenkey_lamp_blanc");
 			f.Gm.Set("Tenkey", tenkey).Set("TenkeyBtn", keys).Set("Picture", picture).Set("Lamp", lamps);
 		}

@@ -60,12 +60,7 @@ namespace Host.Scenes
 			// The keypad beside the door (room 0): three buttons that light while pressed, two lamps.
 			GameObject tenkey = f.CloseUp("Tenkey");
 			GameObject tenkeyBtn = StageFrame.Gimmick("Tenkey", f.Rooms[0], tenkey);
-			var buttons = new SpriteRenderer[3];
-			for (int i = 0; i < buttons.Length; i++)
-			{
-				buttons[i] = StageFrame.Gimmick("TenkeyBtn" + i, tenkey).Add<SpriteRenderer>();
-				buttons[i].enabled = false;
-			}
+			SpriteRenderer[] buttons = StageFrame.Keys("TenkeyBtn", tenkey, 3);
 			tk2dSprite[] tenkeyLamps = StageFrame.Row("TenkeyLamp", tenkey, 2, "tenkey_lamp_blanc");
 
 			f.Gm.Set("Pen", pen).Set("Box", boxBtn).Set("BoxTenkey", boxTenkey).Set("Tenkey", tenkeyBtn).Set("TenkeyBtn", buttons)

@@ -225,6 +225,18 @@ namespace Host.Scenes
 			return row;
 		}
 
+		/// <summary>n tappable keys named name0, name1 … whose lit sprite shows only while pressed.</summary>
+		public static SpriteRenderer[] Keys(string name, GameObject parent, int n)
+		{
+			var keys = new SpriteRenderer[n];
+			for (int i = 0; i < n; i++)
+			{
+				keys[i] = Gimmick(name + i, parent).Add<SpriteRenderer>();
+				keys[i].enabled = false;
+			}
+			return keys;
+		}
+
 		/// <summary>An object at the next free place of its parent: seven to a row, 5 apart.</summary>
 		public static GameObject Place(string name, GameObject parent)
 		{
