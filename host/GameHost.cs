@@ -57,6 +57,10 @@ namespace Host
 						return Drag(words[1], null);
 					case "drag":
 						return Drag(words[1], new Vector3(Number(words[2]), Number(words[3])));
+					case "press":
+						return Press(words[1]);
+					case "type":
+						return Type(words[1], words[2]);
 					case "send":
 						return Send(words[1], words[2], words.Count > 3 ? words[3] : null);
 					case "tilt":
@@ -168,20 +172,58 @@ namespace Host
 		}
 
 		/// <summary>
-		/// A UI button press: the button's function sent to its target. As NGUI's button calls its
-		/// target directly, a hidden target is reached too, but a hidden button (one with a
-		/// collider) can't be pressed.
+		/// Presses a UI button: each call it carries runs, in order, while it and its parents are
+		/// shown and its collider is on.
 		/// </summary>
+		private static string Press(string name)
+		{
+			GameObject go = Engine.Objects.Where(o => o.name == name && o.GetComponent<UIButtonMessage>() != null)
+				.OrderBy(o => CanTouch(o) ? 0 : 1).FirstOrDefault();
+			if (go == null)
+			{
+				return "no button " + name + " here";
+			}
+			if (!CanTouch(go))
+			{
+				return name + " can't be pressed now";
+			}
+			foreach (UIButtonMessage call in go.GetComponents<UIButtonMessage>())
+			{
+				call.Press();
+			}
+			Engine.Frame();
+			return string.Empty;
+		}
+
+		/// <summary>Types the text into an input field while it is shown and its collider is on.</summary>
+		private static string Type(string name, string text)
+		{
+			GameObject go = Engine.Objects.FirstOrDefault(o => o.name == name && o.GetComponent<UIInput>() != null);
+			if (go == null)
+			{
+				return "no field " + name + " here";
+			}
+			if (!CanTouch(go))
+			{
+				return name + " can't be typed in now";
+			}
+			go.GetComponent<UIInput>().Submit(text);
+			Engine.Frame();
+			return string.Empty;
+		}
+
+		private static bool CanTouch(GameObject go)
+		{
+			return go.activeInHierarchy && (go.collider2D != null ? go.collider2D.enabled : go.collider != null && go.collider.enabled);
+		}
+
+		/// <summary>A call from outside the scenes: the function sent to the object, shown or hidden.</summary>
 		private static string Send(string name, string method, string arg)
 		{
-			GameObject go = Named(name) ?? Engine.Objects.FirstOrDefault(o => o.name == name && o.collider2D == null);
+			GameObject go = Named(name) ?? Engine.Objects.FirstOrDefault(o => o.name == name);
 			if (go == null)
 			{
 				return "no " + name + " here";
-			}
-			if (go.collider2D != null && !go.collider2D.enabled)
-			{
-				return name + " can't be pressed now";
 			}
 			go.SendMessage(method, arg);
 			Engine.Frame();
@@ -245,6 +287,14 @@ namespace Host
 			if (go.collider2D != null && !go.collider2D.enabled || go.collider != null && !go.collider.enabled)
 			{
 				sb.Append(" (untouchable)");
+			}
+			else if (go.GetComponent<UIButtonMessage>() != null && CanTouch(go))
+			{
+				sb.Append(" [press]");
+			}
+			else if (input != null && CanTouch(go))
+			{
+				sb.Append(" [type]");
 			}
 			if (widget == null && (go.collider2D != null || go.renderer != null))
 			{

@@ -15,10 +15,14 @@ namespace Host.Scenes
 			item.enabled = false;
 			key.collider2D.enabled = false;
 
+			// The opening: its label's clip ends with Opening.AnimationEnd, its animation event; the
+			// skip button ends it at once.
 			GameObject opening = Obj("Opening", null, 0f, 2000f);
-			opening.Add<Opening>().Set("GameManager", f.Gm);
-			Animation label = Obj("OpeningLabel", opening).Add<Animation>();
-			StageFrame.Button("OpeningGoEnd", opening);
+			GameObject labelAt = Obj("OpeningLabel", opening);
+			labelAt.Add<Opening>().Set("GameManager", f.Gm);
+			Animation label = labelAt.Add<Animation>();
+			label.clip = new AnimationClip { length = 6f, eventName = "AnimationEnd" };
+			StageFrame.Button("OpeningGoEnd", opening).Calls(f.GameManager, "OpeningGoEnd");
 			GameObject openingCollider = Obj("OpeningCollider", null, 0f, 0f, -7f).Tappable(40f, 40f);
 			f.Gm.Set("Item", item).Set("Opening", opening).Set("OpeningCollider", openingCollider)
 				.Set("Info", f.Info).Set("Toolbar", f.Toolbar).Set("Label", label);

@@ -35,11 +35,16 @@ namespace Host.Scenes
 			tk2dSprite[] lamps = StageFrame.Row("TenkeyLamp", tenkeyUp, 2, "tenkey_lamp_blanc");
 			GameObject inputPlace = StageFrame.Place("InputPlace", tenkeyUp);
 
-			// The input field (UI): the GameManager receives what is typed as OnAnswerInput.
+			// The input field (UI): its label shows what is typed, and the GameManager receives it as
+			// OnAnswerInput. The close-up's close button hides the field as well.
 			GameObject inputText = Obj("InputText", f.UIRoot);
 			UIInput input = inputText.Add<UIInput>();
 			inputText.Add<Collider2D>();
 			UILabel answer = Obj("Answer", inputText).Add<UILabel>();
+			input.label = answer;
+			input.target = f.GameManager;
+			input.functionName = "OnAnswerInput";
+			f.ToolbarB.transform.FindChild("UpCloseBtn").Calls(f.GameManager, "GimmicUnDisp");
 
 			f.Gm.Set("Partaion", partaion).Set("Wheel", wheel).Set("Hint", hint)
 				.Set("ui_camera", GameObject.Find("UI Camera").GetComponent<Camera>())

@@ -49,6 +49,7 @@ namespace Host.Scenes
 			GameObject pictureUp = f.CloseUp("Picture1");
 			picture1.GetComponent<GimmicEventBase>().Set("UpObj", pictureUp);
 			Animation fall = picture1.Add<Animation>();
+			fall.clip = new AnimationClip { length = 1f, eventName = "AnimationEnd" };
 			picture1.Add<st12_Fall>();
 			SpriteRenderer anchor3 = Shows(Obj("Anchor3", picture1, 0f, 0f, -0.1f), false);
 			StageFrame.Gimmick("PictureUp1", pictureUp);

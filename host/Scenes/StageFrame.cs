@@ -4,7 +4,7 @@
 //
 // Places: room n lies at x = 100 n (room 0 on the screen); the close-ups (z -2) and item close-ups
 // (z -3) lie on the screen in front of UpCollider (z -1); the fade and cut-in blockers lie in
-// front of all; the UI lies off the screen at y 1000, its buttons pressed with `send`. Children
+// front of all; the UI lies off the screen at y 1000, its buttons pressed with `press`. Children
 // of a room or a close-up are placed on a grid, each at its own place, unless placed by hand.
 using UnityEngine;
 using static Host.Scenes.Kit;
@@ -50,6 +50,7 @@ namespace Host.Scenes
 			clear.transform.localPosition = at + new Vector3(0f, 0f, -0.5f);
 			clear.collider2D.enabled = false;
 			clear.Add<ClearBtn>();
+			clear.transform.Calls(clear, "ClearBtnPush");
 			GameObject bench = f.CloseUp("Bench");
 			GameObject benchDown = f.CloseUp("BenchDown");
 			GameObject shelf = f.CloseUp("Shelf");
@@ -92,12 +93,14 @@ namespace Host.Scenes
 			hintCollider.Add<Collider2D>();
 
 			Info = Obj("Info", UIRoot, 0f, 20f);
-			UISprite menuBtn = Button("MenuBtn", Info, "btn_menu_01");
+			UISprite menuBtn = Button("MenuBtn", Info, "btn_menu_01").Calls(UIRoot, "MenuBtnPush");
 			GameObject menu = Obj("Menu", Info).Hidden();
 			GameObject buttons = Obj("Buttons", Info, 0f, -10f);
-			foreach (string b in new[] { "BtnReport", "BtnMoreApp", "BtnReview", "BtnAsobi", "BtnTuto" })
+			string[,] links = { { "BtnReport", "BtnReportPush" }, { "BtnMoreApp", "MoreAppBtnPush" }, { "BtnReview", "ReviewPush" },
+				{ "BtnAsobi", "BtnAsobiPush" }, { "BtnTuto", "BtnTutoPush" } };
+			for (int i = 0; i < links.GetLength(0); i++)
 			{
-				Button(b, buttons);
+				Button(links[i, 0], buttons).Calls(UIRoot, links[i, 1]);
 			}
 			buttons.SetActive(false);
 			NGUI_Info info = Info.Add<NGUI_Info>().Set("Menu", menu).Set("Buttons", buttons);
@@ -110,14 +113,14 @@ namespace Host.Scenes
 			var itemBox = new UISprite[slots];
 			for (int i = 0; i < slots; i++)
 			{
-				useItemBox[i] = Button("ItemBox" + i, ToolbarT, "item_box", 2f * i);
+				useItemBox[i] = Button("ItemBox" + i, ToolbarT, "item_box", 2f * i).Calls(UIRoot, "UseItem", "ItemBox" + i);
 				itemBox[i] = Sprite("ItemSprite" + i, useItemBox[i].gameObject);
 				itemBox[i].enabled = false;
 			}
 			UISprite cursor = Sprite("Cursor", ToolbarT, "item_cursor");
 			cursor.enabled = false;
-			GameObject btnHint = Button("BtnHint", ToolbarT, "btn_hint", 20f).gameObject;
-			GameObject btnHintClose = Button("BtnHintClose", ToolbarT, "btn_hint_close").gameObject;
+			GameObject btnHint = Button("BtnHint", ToolbarT, "btn_hint", 20f).Calls(UIRoot, "HintDisp").gameObject;
+			GameObject btnHintClose = Button("BtnHintClose", ToolbarT, "btn_hint_close").Calls(UIRoot, "HintUnDisp").gameObject;
 			btnHintClose.Add<BtnPos>().Set("Btn", btnHint);
 			btnHintClose.SetActive(false);
 			AdWebViewHint hint = Obj("AdWebViewHint", ToolbarT, 22f).Add<AdWebViewHint>().Set("Info", Info);
@@ -131,11 +134,12 @@ namespace Host.Scenes
 			ToolbarB = Obj("Toolbar_B", Toolbar, 0f, -10f, 0f, "Toolbar_B");
 			ToolbarB.Add<UIAnchor>();
 			NGUI_Toolbar_B toolB = ToolbarB.Add<NGUI_Toolbar_B>();
-			toolB.LeftBtn = Button("LeftBtn", ToolbarB, "btn_arrow_l", -5f).gameObject;
-			toolB.RightBtn = Button("RightBtn", ToolbarB, "btn_arrow_r", 5f).gameObject;
-			toolB.UpCloseBtn = Button("UpCloseBtn", ToolbarB, "btn_close", 0f, 2f).gameObject.Hidden();
-			toolB.UpItemCloseBtn = Button("UpItemCloseBtn", ToolbarB, "btn_close", 0f, 4f).gameObject.Hidden();
-			toolB.TextCloseBtn = Button("TextCloseBtn", ToolbarB, "btn_close", 0f, 6f).gameObject.Hidden();
+			toolB.LeftBtn = Button("LeftBtn", ToolbarB, "btn_arrow_l", -5f).Calls(UIRoot, "StageArrow", "LeftBtn").gameObject;
+			toolB.RightBtn = Button("RightBtn", ToolbarB, "btn_arrow_r", 5f).Calls(UIRoot, "StageArrow", "RightBtn").gameObject;
+			toolB.UpCloseBtn = Button("UpCloseBtn", ToolbarB, "btn_close", 0f, 2f)
+				.Calls(UIRoot, "GimmicUnDispNameDelete").Calls(UIRoot, "GimmicUnDisp").gameObject.Hidden();
+			toolB.UpItemCloseBtn = Button("UpItemCloseBtn", ToolbarB, "btn_close", 0f, 4f).Calls(UIRoot, "GimmicItemUnDisp").gameObject.Hidden();
+			toolB.TextCloseBtn = Button("TextCloseBtn", ToolbarB, "btn_close", 0f, 6f).Calls(UIRoot, "TextUnDisp").gameObject.Hidden();
 			toolB.Text = Obj("Text", ToolbarB, 0f, 8f).Add<UILabel>();
 			toolB.Text.gameObject.SetActive(false);
 
@@ -147,14 +151,15 @@ namespace Host.Scenes
 				pages[i].SetActive(i == 0);
 			}
 			tuto.Add<NGUITutorial>().Set("Tuto", tuto).Set("BG", pages)
-				.Set("RightBtn", Button("TutoRight", tuto).gameObject).Set("LeftBtn", Button("TutoLeft", tuto).gameObject);
-			Button("TutoClose", tuto);
+				.Set("RightBtn", Button("TutoRight", tuto).Calls(tuto, "ArrowBtnPush", "RightBtn").gameObject)
+				.Set("LeftBtn", Button("TutoLeft", tuto).Calls(tuto, "ArrowBtnPush", "LeftBtn").gameObject);
+			Button("TutoClose", tuto).Calls(tuto, "Close");
 			tuto.SetActive(false);
 
 			GameObject rectangle = Obj("Rectangle", UIRoot, 0f, 60f);
 			foreach (string b in new[] { "Next", "Retry", "Home" })
 			{
-				Button(b, rectangle);
+				Button(b, rectangle).Calls(UIRoot, "Scene" + b);
 			}
 			rectangle.SetActive(false);
 			GameObject fead = Obj("Fead", UIRoot, 0f, 80f);
@@ -175,7 +180,7 @@ namespace Host.Scenes
 			}
 		}
 
-		/// <summary>A UI button: a sprite with a collider, pressed with `send` to its target.</summary>
+		/// <summary>A UI button: a sprite with a collider; its calls are added with Calls.</summary>
 		public static UISprite Button(string name, GameObject parent, string sprite = "", float x = 0f, float y = 0f)
 		{
 			UISprite s = Sprite(name, parent, sprite, x, y);

@@ -92,6 +92,11 @@ namespace UnityEngine
 			return (T)GetComponent(typeof(T));
 		}
 
+		public T[] GetComponents<T>() where T : Component
+		{
+			return components.Where(c => !c.destroyed).OfType<T>().ToArray();
+		}
+
 		public Component GetComponent(Type type)
 		{
 			foreach (Component c in components)
@@ -106,7 +111,8 @@ namespace UnityEngine
 
 		/// <summary>
 		/// Calls the named method, private ones included, on every MonoBehaviour of this object; a
-		/// string argument is converted to the method's parameter type. A coroutine is started.
+		/// string argument is converted to the method's parameter type; one that can't be is logged as an
+		/// error. A coroutine is started.
 		/// </summary>
 		public void SendMessage(string methodName, object value = null)
 		{
@@ -123,8 +129,16 @@ namespace UnityEngine
 				if (args.Length == 1)
 				{
 					Type pt = m.GetParameters()[0].ParameterType;
-					args[0] = value is string && pt != typeof(string) && pt != typeof(object)
-						? Convert.ChangeType(value, pt, System.Globalization.CultureInfo.InvariantCulture) : value;
+					try
+					{
+						args[0] = value is string && pt != typeof(string) && pt != typeof(object)
+							? Convert.ChangeType(value, pt, System.Globalization.CultureInfo.InvariantCulture) : value;
+					}
+					catch (Exception e) when (e is InvalidCastException || e is FormatException || e is OverflowException)
+					{
+						Debug.LogError(string.Format("Failed to call function {0} of class {1}: wrong parameter type", methodName, b.GetType().Name));
+						continue;
+					}
 				}
 				object result = Engine.Invoke(b, m, args);
 				if (result is System.Collections.IEnumerator)

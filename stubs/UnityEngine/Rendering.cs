@@ -17,18 +17,37 @@ namespace UnityEngine
 	}
 
 	/// <summary>
-	/// Play records that the clip plays; its events are called by whoever plays the part of the
-	/// clip.
+	/// Play records that the clip plays; a clip that the scene gives a length and an event sends
+	/// that event to this object once it has played that long, as Unity's animation events do.
 	/// </summary>
-	public class Animation : Behaviour
+	public class Animation : MonoBehaviour
 	{
+		public AnimationClip clip;
+
 		public bool isPlaying { get; private set; }
 
 		public bool Play()
 		{
 			isPlaying = true;
 			Debug.Log("Animation plays: " + name);
+			if (clip != null)
+			{
+				StartCoroutine(PlayClip());
+			}
 			return true;
 		}
+
+		private System.Collections.IEnumerator PlayClip()
+		{
+			yield return new WaitForSeconds(clip.length);
+			isPlaying = false;
+			gameObject.SendMessage(clip.eventName);
+		}
+	}
+
+	public class AnimationClip
+	{
+		public float length;
+		public string eventName;
 	}
 }

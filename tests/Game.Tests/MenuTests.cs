@@ -29,17 +29,17 @@ namespace Game.Tests
 				host.Do("load Title", "wait 0.5");
 				Assert.Equal(acts + 1, Count(act));
 
-				host.Do("send Title GoStage", "wait 0.5");
+				host.Do("press BtnStart", "wait 0.5");
 				UISprite bg = Get<UISprite>("FeadOutBG");
 				Assert.True(Shown("FeadOutBG"));
 				Assert.InRange(bg.color.a, 0.4f, 0.6f);
-				host.Do("send Title GoStageSelect", "send Title GoStage", "wait 0.2");
+				host.Do("press BtnStageSelect", "press BtnStart", "wait 0.2");
 				Assert.InRange(bg.color.a, 0.7f, 0.85f);
 				Assert.Equal("Title", Application.loadedLevelName);
 				host.Do("wait 0.3");
 				Assert.Equal("st1", Application.loadedLevelName);
 
-				host.Do("load Title", "wait 0.5", "send Title GoStageSelect", "wait 1.1");
+				host.Do("load Title", "wait 0.5", "press BtnStageSelect", "wait 1.1");
 				Assert.Equal("StageSelect", Application.loadedLevelName);
 				Assert.Empty(Engine.Errors);
 			}
@@ -68,7 +68,7 @@ namespace Game.Tests
 				Assert.Equal(1, Count("Ad interstitial shown: nend"));
 
 				int sounds = Count("Audio plays: ボタン");
-				host.Do("send StageSelect SelectSecene st1", "wait 0.5", "send StageSelect SelectSecene st1", "send StageSelect SelectSecene Title");
+				host.Do("press st1", "wait 0.5", "press st1", "press BtnTitle");
 				Assert.Equal(sounds + 1, Count("Audio plays: ボタン"));
 				host.Do("wait 0.6");
 				Assert.Equal("st1", Application.loadedLevelName);
@@ -85,11 +85,14 @@ namespace Game.Tests
 			using (var host = Boot())
 			{
 				host.Do("load StageSelect");
-				Assert.True(Obj("st1").collider2D.enabled);
 				Assert.False(Part(1, "Rock").enabled);
-				Assert.False(Obj("st2").collider2D.enabled);
 				Assert.True(Part(2, "Rock").enabled);
 				Assert.False(Part(1, "Clear").enabled);
+				Assert.Equal("st2 can't be pressed now", host.Run("press st2"));
+				host.OpenStage1();
+				ClearStage1(host);
+				host.Do("press Home", "wait 0.6", "press BtnStageSelect", "wait 1.1", "press st2", "wait 1.1");
+				Assert.Equal("st2", Application.loadedLevelName);
 
 				PlayerPrefs.SetInt("ClearStageNo", 3);
 				PlayerPrefs.SetString("ClearStage_1", "clear");
@@ -122,12 +125,10 @@ namespace Game.Tests
 				Assert.True(Shown("ReviewPopUp"));
 				Assert.False(Shown("FeadOutBG"));
 				Assert.True(Banner("上段バナー"));
-				host.Do("send Result ReviewPopUpUnDisp");
-				Assert.False(Shown("ReviewPopUp"));
-
 				int sounds = Count("Audio plays: ボタン");
-				host.Do("send Result ReviewPush", "send Result BtnLinePush", "send Result BtnTweetPush");
-				Assert.Equal(sounds + 3, Count("Audio plays: ボタン"));
+				host.Do("press BtnReview", "press BtnLine", "press BtnTweet", "press BtnReviewClose");
+				Assert.Equal(sounds + 4, Count("Audio plays: ボタン"));
+				Assert.False(Shown("ReviewPopUp"));
 				Assert.Equal("Fin", PlayerPrefs.GetString("ReviewFin"));
 				Assert.True(Logged("OpenURL https://store.example/app?from=review"));
 				Assert.True(Logged("OpenURL http://line.me/R/msg/text/?%E3%80%8E%E8%84%B1%E5%87%BA%E3%82%B2%E3%83%BC%E3%83%A0Gallery"
@@ -135,7 +136,7 @@ namespace Game.Tests
 				host.Do("resume");
 				Assert.Equal(1, Count("Ad interstitial shown: nend"));
 
-				host.Do("send Result SceneChange StageSelect", "wait 0.3");
+				host.Do("press BtnStageSelect", "wait 0.3");
 				Assert.True(Shown("FeadOutBG"));
 				Assert.Equal("Result", Application.loadedLevelName);
 				host.Do("wait 0.3");
@@ -158,7 +159,7 @@ namespace Game.Tests
 				Assert.True(cards[0].collider.enabled);
 				Assert.False(cards[1].collider.enabled);
 
-				host.Do("send MoviePopUp MoviePopUpOn", "tap picture_2");
+				host.Do("press MovieBtn", "tap picture_2");
 				Assert.True(Shown("MoviePopUp"));
 				Assert.False(Shown("PictureUp"));
 				host.Do("send MoviePopUp CardGetAction");
@@ -170,17 +171,17 @@ namespace Game.Tests
 				Assert.False(Shown("Picture1"));
 				Assert.True(Shown("PicturePopUp"));
 
-				host.Do("send MoviePopUp PictureUpOff", "send MoviePopUp PicturePopUpOff");
+				host.Do("press PictureUpClose", "press PicturePopUpClose");
 				Assert.False(Shown("PictureUp"));
 				Assert.False(Shown("PicturePopUp"));
 				host.Do("tap picture_1");
 				Assert.True(Shown("Picture1"));
 				Assert.False(Obj("Picture1").collider.enabled);
 				Assert.True(Shown("PicturePopUp"));
-				host.Do("send MoviePopUp PicturePopUpOn", "tap picture_2");
+				host.Do("press PicturePopUpClose", "press Picture1", "tap picture_2");
 				Assert.True(Obj("MovieAllCollider").collider.enabled);
 				Assert.False(Shown("Picture2"));
-				host.Do("send MoviePopUp PictureUpOff", "send MoviePopUp MoviePopUpOff");
+				host.Do("press PictureUpClose", "press MovieClose");
 				Assert.False(Obj("MovieAllCollider").collider.enabled);
 				Assert.False(Shown("MoviePopUp"));
 				Assert.Empty(Engine.Errors);

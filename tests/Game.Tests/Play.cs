@@ -8,14 +8,17 @@ namespace Game.Tests
 	/// <summary>Starts the game through the host and plays it with the commands a user types.</summary>
 	public static class Play
 	{
-		/// <summary>The stage screen's buttons: the message's close, the close-up's close, the room arrows.</summary>
-		public const string Close = "send \"UI Root\" TextUnDisp", Back = "send \"UI Root\" GimmicUnDisp",
-			Right = "send \"UI Root\" StageArrow RightBtn", Left = "send \"UI Root\" StageArrow LeftBtn";
+		/// <summary>
+		/// The stage screen's buttons: the message's close, the close-up's close, the room arrows, the
+		/// item close-up's close.
+		/// </summary>
+		public const string Close = "press TextCloseBtn", Back = "press UpCloseBtn", Right = "press RightBtn", Left = "press LeftBtn",
+			ItemClose = "press UpItemCloseBtn";
 
 		/// <summary>The item slot's button.</summary>
 		public static string Use(int slot)
 		{
-			return "send \"UI Root\" UseItem ItemBox" + slot;
+			return "press ItemBox" + slot;
 		}
 
 		public static void TapTimes(GameHost host, string name, int times, string wait = "0")
@@ -33,6 +36,13 @@ namespace Game.Tests
 			Assert.True(Shown("Rectangle"));
 			Assert.Equal("clear", PlayerPrefs.GetString("ClearStage_" + stage));
 			Assert.Empty(Engine.Errors);
+		}
+
+		/// <summary>Stage 1's key under the cushion opens the door, and the exit clears the stage.</summary>
+		public static void ClearStage1(GameHost host)
+		{
+			host.Do("tap Bench", "tap BenchUp0", "tap Item0", Close, Back, Use(0), "tap DoorClose");
+			Leave(host, 1);
 		}
 
 		/// <summary>The sprite a tk2d sprite shows.</summary>
@@ -58,7 +68,7 @@ namespace Game.Tests
 
 		public static void OpenStage1(this GameHost host)
 		{
-			host.Do("load st1", "wait 1", "send GameManager OpeningGoEnd", "wait 2");
+			host.Do("load st1", "wait 1", "press OpeningGoEnd", "wait 2");
 		}
 
 		/// <summary>Runs the commands; each must be taken without complaint.</summary>

@@ -32,7 +32,7 @@ namespace Game.Tests
 
 				// The toilet: the cover both ways, then the lever bounces and flushes, dead until the bowl refills.
 				SpriteRenderer[] bowl = { Get<SpriteRenderer>("ToiletWater0"), Get<SpriteRenderer>("ToiletWater1") };
-				host.Do("send \"UI Root\" GimmicUnDisp", "tap Toilet", "tap Cover1");
+				host.Do(Back, "tap Toilet", "tap Cover1");
 				Assert.True(Shown("Cover0"));
 				Assert.False(Shown("Cover1"));
 				host.Do("tap Cover0", "tap Code");
@@ -51,10 +51,10 @@ namespace Game.Tests
 
 				// The tank cover lifts tilted and goes back; the pillow lifts and goes back in the room.
 				Transform cover = Obj("TankCover").transform, pillow = Obj("Pillow").transform;
-				host.Do("send \"UI Root\" GimmicUnDisp", "tap Tank", "tap TankCover");
+				host.Do(Back, "tap Tank", "tap TankCover");
 				Assert.Equal(new Vector3(0f, 1.58f), cover.localPosition);
 				Assert.Equal(355f, cover.localRotation.eulerAngles.z);
-				host.Do("tap TankCover", "send \"UI Root\" GimmicUnDisp", "tap Pillow");
+				host.Do("tap TankCover", Back, "tap Pillow");
 				Assert.Equal(Vector3.zero, cover.localPosition);
 				Assert.Equal(3.7f, pillow.localPosition.y);
 				Assert.False(Shown("UpCollider"));
@@ -67,7 +67,7 @@ namespace Game.Tests
 				Assert.False(Shown("Sheet0"));
 				host.Do("tap Sheet1");
 				Assert.True(Shown("Sheet0"));
-				host.Do("send \"UI Root\" GimmicUnDisp", "tap Hole");
+				host.Do(Back, "tap Hole");
 				Assert.False(Shown("HoleInside"));
 				host.Do("tap HoleCover");
 				Assert.True(Shown("HoleInside"));
@@ -75,7 +75,7 @@ namespace Game.Tests
 				// The rest open their views; the chair's and the table's parts open closer views.
 				foreach (string path in new[] { "Chair Chair2", "Table TableTop", "Table TableLeft", "Table TableCenter", "Table TableRight", "Trush", "Pipe", "Window", "Bed_T", "Poster" })
 				{
-					host.Do("send \"UI Root\" GimmicUnDisp");
+					host.Do(Back);
 					foreach (string up in path.Split(' '))
 					{
 						host.Do("tap " + up);
@@ -84,6 +84,11 @@ namespace Game.Tests
 				}
 				Assert.Null(Text());
 				Assert.Empty(Engine.Errors);
+
+				// A call from outside whose argument the method can't take is logged, and play goes on.
+				host.Do("send GameManager ItemGet x", Back, "tap Window");
+				Assert.True(Open("Window"));
+				Assert.Single(Engine.Errors, e => e.StartsWith("Failed to call function ItemGet of class GameManager"));
 			}
 		}
 	}

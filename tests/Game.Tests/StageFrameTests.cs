@@ -7,9 +7,6 @@ namespace Game.Tests
 {
 	public class StageFrameTests
 	{
-		/// <summary>The close-up's close button: it sends both messages.</summary>
-		private static readonly string[] CloseButton = { "send \"UI Root\" GimmicUnDispNameDelete", "send \"UI Root\" GimmicUnDisp" };
-
 		[Fact]
 		public void TapOpensTheCloseUpAndIsIgnoredBeforeTheStartFadeEnds()
 		{
@@ -19,7 +16,7 @@ namespace Game.Tests
 				Assert.False(Shown("BenchUp0"));
 				Assert.DoesNotContain(Engine.Objects, o => o.name == "TouchBase(Clone)");
 
-				host.Do("send GameManager OpeningGoEnd", "wait 3", "tap Bench");
+				host.Do("press OpeningGoEnd", "wait 3", "tap Bench");
 				Assert.True(Open("Bench"));
 				Assert.True(Shown("UpCollider"));
 				Assert.True(Shown("UpCloseBtn"));
@@ -47,12 +44,12 @@ namespace Game.Tests
 				host.Do("tap Bench", "tap BenchDown");
 				Assert.True(Open("BenchDown"));
 				Assert.Equal(Line(4), Text());
-				host.Do("send \"UI Root\" TextUnDisp");
+				host.Do(Close);
 				Assert.True(Open("Bench"));
 				Assert.False(Open("BenchDown"));
 				Assert.True(Banner("アップ画面バナー"));
 
-				host.Do(CloseButton);
+				host.Do(Back);
 				Assert.False(Open("Bench"));
 				Assert.False(Shown("UpCollider"));
 				Assert.True(Shown("LeftBtn"));
@@ -76,41 +73,44 @@ namespace Game.Tests
 				Assert.False(Open("Bench"));
 				Assert.Equal(Line(6), Text());
 
-				host.Do("send \"UI Root\" TextUnDisp");
+				host.Do(Close);
 				Assert.False(Open("item_key_s"));
 				Assert.True(Open("Bench"));
 
 				// The close button forgets the close-up, so no later item close-up brings it back.
-				host.Do(CloseButton);
+				host.Do(Back);
 
-				host.Do("send \"UI Root\" ItemGet item_pen_s", "send \"UI Root\" GimmicItemUnDisp");
+				// Stage 1 holds one item: the others are handed over as a stage's gimmick does.
+				NGUIManager manager = Get<NGUIManager>("UI Root");
+				manager.ItemGet("item_pen_s");
+				host.Do(ItemClose);
 				Assert.Equal("item_pen_s", toolT.ItemBox[1].spriteName);
 				Assert.False(Open("Bench"));
-				host.Do("send \"UI Root\" UseItem ItemBox1");
+				host.Do(Use(1));
 				Assert.True(toolT.ItemPushFlg[1]);
 				Assert.True(toolT.Cursor.enabled);
 				Assert.Equal(toolT.UseItemBox[1].transform.localPosition, toolT.Cursor.transform.localPosition);
-				host.Do("send \"UI Root\" UseItem ItemBox0", "wait 0.6");
+				host.Do(Use(0), "wait 0.6");
 				Assert.False(toolT.ItemPushFlg[1]);
 				Assert.True(toolT.ItemPushFlg[0]);
 				Assert.Equal(toolT.UseItemBox[0].transform.localPosition, toolT.Cursor.transform.localPosition);
-				host.Do("send \"UI Root\" UseItem ItemBox0");
+				host.Do(Use(0));
 				Assert.True(Open("item_key_s"));
-				host.Do("send \"UI Root\" UseItem ItemBox0");
+				host.Do(Use(0));
 				Assert.False(toolT.ItemPushFlg[0]);
 				Assert.False(toolT.Cursor.enabled);
 
-				host.Do("send \"UI Root\" ItemGet item_pen_s");
-				host.Do("send \"UI Root\" ItemDelete item_pen_s");
+				manager.ItemGet("item_pen_s");
+				manager.ItemDelete("item_pen_s");
 				Assert.False(toolT.ItemBox[1].enabled);
 				Assert.False(toolT.ItemBox[2].enabled);
 				Assert.True(toolT.ItemBox[0].enabled);
 
 				for (int i = 1; i < toolT.ItemBox.Length; i++)
 				{
-					host.Do("send \"UI Root\" ItemGet item_" + i);
+					manager.ItemGet("item_" + i);
 				}
-				host.Do("send \"UI Root\" ItemGet item_extra");
+				manager.ItemGet("item_extra");
 				Assert.DoesNotContain(toolT.ItemBox, b => b.spriteName == "item_extra");
 				Assert.All(toolT.ItemBox, b => Assert.True(b.enabled));
 				Assert.Empty(Engine.Errors);
@@ -128,7 +128,7 @@ namespace Game.Tests
 				Assert.False(Shown("LeftBtn"));
 				Assert.True(AudioController.IsPlaying("水槽"));
 
-				host.Do("send \"UI Root\" TextUnDisp");
+				host.Do(Close);
 				Assert.Null(Text());
 				Assert.False(Shown("TextCloseBtn"));
 				Assert.False(Open("Shelf"));
@@ -149,38 +149,38 @@ namespace Game.Tests
 				PlayerPrefs.SetInt("interstitialmenurate", 0);
 				host.OpenStage1();
 				UISprite menuBtn = Get<UISprite>("MenuBtn");
-				host.Do("send \"UI Root\" MenuBtnPush");
+				host.Do("press MenuBtn");
 				Assert.Equal("btn_menu_02", menuBtn.spriteName);
 				Assert.True(Shown("Menu"));
-				Assert.False(menuBtn.collider2D.enabled);
+				Assert.Equal("MenuBtn can't be pressed now", host.Run("press MenuBtn"));
 				host.Do("wait 0.5");
 				Assert.True(menuBtn.collider2D.enabled);
 				Assert.Equal(Vector3.zero, Obj("Buttons").transform.localPosition);
 				Assert.False(Logged("Ad interstitial shown: goodad"));
 
-				host.Do("send \"UI Root\" BtnReportPush", "send \"UI Root\" MoreAppBtnPush", "send \"UI Root\" BtnAsobiPush", "send \"UI Root\" ReviewPush");
+				host.Do("press BtnReport", "press BtnMoreApp", "press BtnAsobi", "press BtnReview");
 				Assert.Contains(Engine.Log, l => l.StartsWith("OpenURL mailto:bugreport@mail.example?subject=%E8%84%B1") && l.EndsWith("ver100") && !l.Contains("+"));
 				Assert.True(Logged("Ad more apps shown"));
 				Assert.True(Logged("OpenURL http://apps.example/more"));
 				Assert.Equal("Fin", PlayerPrefs.GetString("ReviewFin"));
 				Assert.True(Logged("OpenURL https://store.example/app?from=review"));
 
-				host.Do("send \"UI Root\" BtnTutoPush", "send Tuto ArrowBtnPush LeftBtn");
+				host.Do("press BtnTuto", "press TutoLeft");
 				Assert.True(Shown("Page2"));
-				host.Do("send Tuto ArrowBtnPush RightBtn", "send Tuto ArrowBtnPush RightBtn");
+				host.Do("press TutoRight", "press TutoRight");
 				Assert.True(Shown("Page1"));
 				Assert.False(Shown("Page0"));
-				host.Do("send Tuto Close");
+				host.Do("press TutoClose");
 				Assert.False(Shown("Tuto"));
 
-				host.Do("send \"UI Root\" MenuBtnPush", "wait 0.5");
+				host.Do("press MenuBtn", "wait 0.5");
 				Assert.Equal("btn_menu_01", menuBtn.spriteName);
 				Assert.False(Shown("Menu"));
 				Assert.False(Shown("Buttons"));
 
 				PlayerPrefs.SetInt("interstitialmenurate", 100);
 				host.OpenStage1();
-				host.Do("send \"UI Root\" MenuBtnPush", "wait 0.5");
+				host.Do("press MenuBtn", "wait 0.5");
 				Assert.True(Logged("Ad interstitial shown: goodad"));
 				Assert.Empty(Engine.Errors);
 			}
@@ -193,13 +193,13 @@ namespace Game.Tests
 			{
 				NGUI_Toolbar_B toolB = Get<NGUI_Toolbar_B>("Toolbar_B");
 				Assert.Equal("Table is off the screen", host.Run("tap Table"));
-				host.Do("send \"UI Root\" StageArrow RightBtn");
+				host.Do(Right);
 				Assert.Equal(1, toolB.StageState);
 				Assert.Equal(Vector3.zero, Obj("Room1").transform.position);
-				host.Do("tap Table", "send \"UI Root\" StageArrow RightBtn", "send \"UI Root\" StageArrow RightBtn", "send \"UI Root\" StageArrow RightBtn");
+				host.Do("tap Table", Right, Right, Right);
 				Assert.Equal(0, toolB.StageState);
 				Assert.Equal(Vector3.zero, Obj("Room0").transform.position);
-				host.Do("send \"UI Root\" StageArrow LeftBtn");
+				host.Do(Left);
 				Assert.Equal(3, toolB.StageState);
 				Assert.Equal(Vector3.zero, Obj("Room3").transform.position);
 				Assert.NotEqual(Vector3.zero, Obj("Room0").transform.position);
@@ -214,7 +214,7 @@ namespace Game.Tests
 			{
 				Assert.Contains("hint_android.php?os=1&10148&stage=1&review=ReviewOK", host.Server.Requests);
 				WebViewObject web = Get<WebViewObject>("webViewObjectHint");
-				host.Do("send \"UI Root\" HintDisp");
+				host.Do("press BtnHint");
 				Assert.False(Shown("BtnHint"));
 				Assert.True(Shown("BtnHintClose"));
 				Assert.Equal(Obj("BtnHint").transform.position, Obj("BtnHintClose").transform.position);
@@ -223,27 +223,29 @@ namespace Game.Tests
 				Assert.False(Banner("下段バナー"));
 				Assert.Contains(host.Server.Requests, r => r == "hint_update.php hash=" + PlayerPrefs.GetString("hash") + "&os=1");
 
-				host.Do("send \"UI Root\" HintUnDisp");
+				host.Do("press BtnHintClose");
 				Assert.True(Shown("BtnHint"));
 				Assert.False(Shown("HintCollider"));
 				Assert.False(web.visibility);
 				Assert.True(Banner("下段バナー"));
 
-				host.Do("tap Bench", "send \"UI Root\" HintDisp");
+				host.Do("tap Bench", "press BtnHint");
 				Assert.False(Banner("アップ画面バナー"));
 				Assert.True(Banner("下段バナー") == false);
-				host.Do("send \"UI Root\" HintUnDisp");
+				host.Do("press BtnHintClose");
 				Assert.True(Banner("アップ画面バナー"));
 				Assert.Empty(Engine.Errors);
 			}
 		}
 
 		[Fact]
-		public void SceneButtonsFadeAndLoadTheirScenes()
+		public void ClearPanelButtonsFadeAndLoadTheirScenes()
 		{
 			using (var host = Stage1())
 			{
-				host.Do("send \"UI Root\" SceneRetry", "wait 0.2");
+				Assert.Equal("Next can't be pressed now", host.Run("press Next"));
+				ClearStage1(host);
+				host.Do("press Retry", "wait 0.2");
 				Assert.True(Shown("Fead"));
 				Assert.Equal("st1", Application.loadedLevelName);
 				Assert.True(Time.timeSinceLevelLoad > 3f);
@@ -251,9 +253,13 @@ namespace Game.Tests
 				Assert.Equal("st1", Application.loadedLevelName);
 				Assert.True(Time.timeSinceLevelLoad < 1f);
 
-				host.Do("wait 3", "send \"UI Root\" SceneNext", "wait 0.6");
+				host.Do("wait 1", "press OpeningGoEnd", "wait 2");
+				ClearStage1(host);
+				host.Do("press Next", "wait 0.6");
 				Assert.Equal("st2", Application.loadedLevelName);
-				host.Do("send \"UI Root\" SceneHome", "wait 0.1");
+				host.OpenStage1();
+				ClearStage1(host);
+				host.Do("press Home", "wait 0.6");
 				Assert.Equal("Title", Application.loadedLevelName);
 				Assert.Empty(Engine.Errors);
 			}
@@ -265,10 +271,10 @@ namespace Game.Tests
 			using (var host = Stage1())
 			{
 				PlayerPrefs.SetInt("ClearStageNo", 5);
-				host.Do("tap Bench", "tap BenchUp0", "tap Item0", "send \"UI Root\" TextUnDisp", "send \"UI Root\" GimmicUnDisp",
-					"send \"UI Root\" UseItem ItemBox0", "tap DoorClose", "tap DoorOpen");
+				host.Do("tap Bench", "tap BenchUp0", "tap Item0", Close, Back,
+					Use(0), "tap DoorClose", "tap DoorOpen");
 				Assert.True(Obj("Clear").collider2D.enabled);
-				host.Do("send Clear ClearBtnPush", "wait 1");
+				host.Do("press Clear", "wait 1");
 				Assert.Equal(5, PlayerPrefs.GetInt("ClearStageNo"));
 				Assert.Equal("clear", PlayerPrefs.GetString("ClearStage_1"));
 				Assert.Contains(host.Server.Requests, r => r.StartsWith("log.php") && r.EndsWith("launch=0&clearstage=1"));
@@ -276,7 +282,7 @@ namespace Game.Tests
 				Assert.True(Shown("Rectangle"));
 
 				host.Do("tap Clear");
-				Assert.Equal("Clear can't be pressed now", host.Run("send Clear ClearBtnPush"));
+				Assert.Equal("Clear can't be pressed now", host.Run("press Clear"));
 				host.Do("wait 1");
 				Assert.Equal(1, Count("Ad rectangle shown: クリア"));
 				Assert.Empty(Engine.Errors);
@@ -294,7 +300,7 @@ namespace Game.Tests
 				host.Do("tap BenchUp1");
 				Assert.True(Shown("BenchUp0"));
 				Assert.Equal(2, Count("Audio plays: クッション"));
-				host.Do("send \"UI Root\" GimmicUnDisp", "send \"UI Root\" StageArrow RightBtn", "tap Picture0");
+				host.Do(Back, Right, "tap Picture0");
 				Assert.Equal(Line(1), Text());
 				Assert.Empty(Engine.Errors);
 			}
@@ -341,7 +347,10 @@ namespace Game.Tests
 			{
 				Assert.True(Get<Animation>("OpeningLabel").isPlaying);
 				Assert.False(Shown("Info"));
-				host.Do("send Opening AnimationEnd", "wait 2");
+				host.Do("wait 5");
+				Assert.False(Shown("Info"));
+				host.Do("wait 3");
+				Assert.False(Get<Animation>("OpeningLabel").isPlaying);
 				Assert.True(Shown("Info"));
 				Assert.True(Shown("Toolbar"));
 				Assert.False(Shown("Opening"));
@@ -350,11 +359,11 @@ namespace Game.Tests
 
 				host.Do("tap DoorClose");
 				Assert.Equal(Line(0), Text());
-				host.Do("send \"UI Root\" TextUnDisp", "tap Bench", "tap Item0");
+				host.Do(Close, "tap Bench", "tap Item0");
 				Assert.False(Get<NGUI_Toolbar_T>("Toolbar_T").ItemBox[0].enabled);
-				host.Do("tap BenchUp0", "tap Item0", "send \"UI Root\" TextUnDisp", "send \"UI Root\" GimmicUnDisp", "tap DoorClose");
+				host.Do("tap BenchUp0", "tap Item0", Close, Back, "tap DoorClose");
 				Assert.Equal(Line(0), Text());
-				host.Do("send \"UI Root\" TextUnDisp", "send \"UI Root\" UseItem ItemBox0", "tap DoorClose");
+				host.Do(Close, Use(0), "tap DoorClose");
 				Assert.True(Shown("DoorOpen"));
 				Assert.False(Get<NGUI_Toolbar_T>("Toolbar_T").ItemBox[0].enabled);
 				host.Do("tap DoorOpen", "tap Clear", "wait 1");

@@ -17,10 +17,10 @@ namespace Game.Tests
 		{
 			using (var host = Boot())
 			{
-				host.Do("load st11", "wait 3", "send \"UI Root\" StageArrow RightBtn", "tap Hint");
+				host.Do("load st11", "wait 3", Right, "tap Hint");
 				Assert.Equal(Line(31), Text());
 				Transform partaion = Obj("Partaion").transform, partaion1 = Obj("Partaion1").transform;
-				host.Do("send \"UI Root\" TextUnDisp", "tilt -1 0", "wait 0.2");
+				host.Do(Close, "tilt -1 0", "wait 0.2");
 				Assert.Equal(1.4f, partaion.localPosition.x);
 
 				host.Do("tap Partaion", "tap Wheel0", "wait 0.2");
@@ -28,11 +28,11 @@ namespace Game.Tests
 				Assert.False(Shown("Wheel0"));
 				Assert.True(Get<SpriteRenderer>("Wheel1").enabled);
 				Assert.Equal(1.4f, partaion.localPosition.x);
-				host.Do("send \"UI Root\" TextUnDisp", "send \"UI Root\" StageArrow LeftBtn");
+				host.Do(Close, Left);
 				float x = partaion.localPosition.x;
 				host.Do("wait 0.2");
 				Assert.Equal(x, partaion.localPosition.x);
-				host.Do("send \"UI Root\" StageArrow RightBtn", "wait 0.2");
+				host.Do(Right, "wait 0.2");
 				Assert.InRange(partaion.localPosition.x, -1f, x - 1f);
 				Assert.Equal(partaion.localPosition.x - 3.2f, partaion1.localPosition.x, 3);
 				host.Do("wait 0.6", "tap Hint");
@@ -40,10 +40,13 @@ namespace Game.Tests
 				Assert.False(Shown("Partaion1"));
 				Assert.Null(Text());
 
-				host.Do("tilt 0 0", "send \"UI Root\" StageArrow LeftBtn", "tap Tenkey");
+				// The answer field takes text only while the keypad's close-up shows it.
+				Assert.Equal("InputText can't be typed in now", host.Run("type InputText kuchibiru"));
+				host.Do("tilt 0 0", Left, "tap Tenkey");
 				Assert.True(Open("Tenkey"));
-				Assert.True(Shown("InputText"));
-				host.Do("send GameManager OnAnswerInput kuchibiru", "tap TenkeyBtn");
+				host.Do("type InputText kuchibiru");
+				Assert.Equal("kuchibiru", Get<UILabel>("Answer").text);
+				host.Do("tap TenkeyBtn");
 				Assert.Equal(Line(59), Text());
 				Assert.Equal("tenkey_lamp_error", Lamp(1));
 				Assert.Equal(string.Empty, Get<UIInput>("InputText").value);
@@ -51,14 +54,16 @@ namespace Game.Tests
 				host.Do("wait 0.3");
 				Assert.Equal("tenkey_lamp_blanc", Lamp(0));
 
-				host.Do("send GameManager OnAnswerInput \"クチビル　\"");
+				host.Do("type InputText \"クチビル　\"");
 				Assert.Null(Text());
-				host.Do("tap TenkeyBtn");
+				host.Do(Back);
+				Assert.False(Shown("InputText"));
+				host.Do("tap Tenkey", "tap TenkeyBtn");
 				Assert.Equal(Line(60), Text());
 				Assert.Equal("tenkey_lamp_clear", Lamp(0));
 				Assert.False(Obj("Room0").transform.FindChild("Tenkey").collider2D.enabled);
-				Assert.False(Obj("InputText").collider2D.enabled);
-				host.Do("wait 0.3", "send \"UI Root\" TextUnDisp", "tap DoorClose", "tap DoorOpen", "tap Clear", "wait 1");
+				Assert.Equal("InputText can't be typed in now", host.Run("type InputText kuchibiru"));
+				host.Do("wait 0.3", Close, "tap DoorClose", "tap DoorOpen", "tap Clear", "wait 1");
 				Assert.Equal("tenkey_lamp_clear", Lamp(1));
 				Assert.Equal("clear", PlayerPrefs.GetString("ClearStage_11"));
 				Assert.True(Shown("Rectangle"));
@@ -78,21 +83,23 @@ namespace Game.Tests
 				Assert.Equal(Line(5), Text());
 				host.Do("tap Anchor", "tap Item0");
 				Assert.Equal(Line(34), Text());
-				host.Do("send \"UI Root\" TextUnDisp", "send \"UI Root\" GimmicUnDisp");
+				host.Do(Close, Back);
 				Assert.True(Open("Aquarium"));
 				Assert.True(Get<SpriteRenderer>("AquariumView1").enabled);
 				Assert.False(Shown("Anchor"));
 
-				host.Do("send \"UI Root\" GimmicUnDisp", "send \"UI Root\" GimmicUnDisp", "send \"UI Root\" StageArrow LeftBtn",
-					"send \"UI Root\" StageArrow LeftBtn", "tap Bar");
+				host.Do(Back, Back, Left,
+					Left, "tap Bar");
 				Assert.False(Open("Bar"));
-				host.Do("tap Picture1", "send \"UI Root\" UseItem ItemBox0", "tap PictureUp1");
+				host.Do("tap Picture1", Use(0), "tap PictureUp1");
 				Assert.Equal(Line(33), Text());
 				Assert.True(Get<SpriteRenderer>("Anchor3").enabled);
 				host.Do("wait 1.1");
 				Assert.True(Get<Animation>("Picture1").isPlaying);
-				Assert.False(Shown("LeftBtn"));
-				host.Do("send Picture1 AnimationEnd", "tap Bar");
+				Assert.Equal("LeftBtn can't be pressed now", host.Run(Left));
+				Assert.False(Obj("Room2").transform.FindChild("Bar").collider2D.enabled);
+				host.Do("wait 1", "tap Bar");
+				Assert.False(Get<Animation>("Picture1").isPlaying);
 				Assert.True(Open("Bar"));
 
 				// Red a step too far: two red in each row; three more wrap it round to none.
@@ -118,12 +125,12 @@ namespace Game.Tests
 				Assert.True(Obj("MenuBtn").collider2D.enabled);
 				host.Do("tap Item1");
 				Assert.Equal(Line(70), Text());
-				host.Do("send \"UI Root\" TextUnDisp", "send \"UI Root\" UseItem ItemBox0", "send \"UI Root\" UseItem ItemBox0", "tap Item2");
+				host.Do(Close, Use(0), Use(0), "tap Item2");
 				Assert.Equal(Line(35), Text());
 				Assert.Equal("item_key_s", Get<NGUI_Toolbar_T>("Toolbar_T").ItemBox[0].spriteName);
 
-				host.Do("send \"UI Root\" TextUnDisp", "send \"UI Root\" GimmicUnDisp", "send \"UI Root\" GimmicUnDisp",
-					"send \"UI Root\" UseItem ItemBox0", "tap DoorClose");
+				host.Do(Close, Back, Back,
+					Use(0), "tap DoorClose");
 				Leave(host, 12);
 			}
 		}
@@ -136,7 +143,7 @@ namespace Game.Tests
 				Assert.False(Shown("Cutin"));
 				host.Do("tap DoorClose");
 				Assert.Equal(Line(0), Text());
-				host.Do("send \"UI Root\" TextUnDisp", "send \"UI Root\" StageArrow RightBtn", "tap Base", "tap BaseUp");
+				host.Do(Close, Right, "tap Base", "tap BaseUp");
 				Assert.True(Open("BaseUp"));
 
 				// l e m o n: dial 0 up three, dial 1 back four, dial 2 back one, dial 3 back three,
@@ -158,14 +165,14 @@ namespace Game.Tests
 				host.Do("tap Lemon0", "tap Lemon1");
 				Assert.Equal(Line(38), Text());
 				Assert.Equal("item_lemon_key_s", Get<NGUI_Toolbar_T>("Toolbar_T").ItemBox[0].spriteName);
-				host.Do("send \"UI Root\" TextUnDisp", "send \"UI Root\" GimmicUnDisp", "send \"UI Root\" GimmicUnDisp");
+				host.Do(Close, Back, Back);
 				Assert.False(Shown("UpCollider"));
 
-				host.Do("send \"UI Root\" StageArrow LeftBtn", "tap Tenkey", "send \"UI Root\" UseItem ItemBox0", "tap TenkeyBtn");
+				host.Do(Left, "tap Tenkey", Use(0), "tap TenkeyBtn");
 				Assert.Equal(Line(60), Text());
 				Assert.Equal("tenkey_lamp_clear", Lamp(1));
 				Assert.True(Get<SpriteRenderer>("TenkeyKey").enabled);
-				host.Do("send \"UI Root\" TextUnDisp", "tap DoorClose");
+				host.Do(Close, "tap DoorClose");
 				Leave(host, 13);
 			}
 		}

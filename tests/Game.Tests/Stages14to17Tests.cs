@@ -8,7 +8,6 @@ namespace Game.Tests
 {
 	public class Stages14to17Tests
 	{
-		private const string Ui = "send \"UI Root\" ";
 
 		[Fact]
 		public void Stage14PlayedThrough()
@@ -17,13 +16,13 @@ namespace Game.Tests
 			{
 				host.Do("tap DoorClose");
 				Assert.Equal(Line(0), Text());
-				host.Do(Ui + "TextUnDisp", Ui + "StageArrow RightBtn", "tap Pic", "tap Light", "tap Light");
+				host.Do(Close, Right, "tap Pic", "tap Light", "tap Light");
 				Assert.Equal(Line(39), Text());
 				Assert.True(Get<SpriteRenderer>("Pics2").enabled);
 				Assert.False(Get<SpriteRenderer>("Pics0").enabled);
 
 				// The letters: the first two forward to i and c, the third back from a round to e.
-				host.Do(Ui + "TextUnDisp", Ui + "StageArrow RightBtn", "tap IceBase0", "tap IceTenkey");
+				host.Do(Close, Right, "tap IceBase0", "tap IceTenkey");
 				TapTimes(host, "TenkeyBtn0", 5, "0.3");
 				TapTimes(host, "TenkeyBtn1", 2, "0.3");
 				TapTimes(host, "TenkeyBtn5", 1, "0.3");
@@ -44,9 +43,9 @@ namespace Game.Tests
 				Assert.True(Shown("IceBase1"));
 				Assert.False(Shown("IceBase0"));
 
-				host.Do(Ui + "TextUnDisp", "tap IceBase1", "tap Item0");
+				host.Do(Close, "tap IceBase1", "tap Item0");
 				Assert.Equal(Line(6), Text());
-				host.Do(Ui + "TextUnDisp", Ui + "GimmicUnDisp", Ui + "UseItem ItemBox0", Ui + "StageArrow RightBtn", Ui + "StageArrow RightBtn");
+				host.Do(Close, Back, Use(0), Right, Right);
 				host.Do("tap DoorClose");
 				Leave(host, 14);
 			}
@@ -58,7 +57,7 @@ namespace Game.Tests
 			using (var host = Boot("st15"))
 			{
 				NGUI_Toolbar_B toolB = Get<NGUI_Toolbar_B>("Toolbar_B");
-				host.Do(Ui + "StageArrow RightBtn", "tap Base", "tap Pole", "tap PoleUp");
+				host.Do(Right, "tap Base", "tap Pole", "tap PoleUp");
 				TapTimes(host, "PoleBtn", 6);
 				Assert.Equal(0f, Obj("PoleBtn").transform.localEulerAngles.z);
 				Assert.False(Obj("PoleBtn").collider2D.enabled);
@@ -75,7 +74,7 @@ namespace Game.Tests
 				Assert.Equal(1, toolB.StageState);
 				Assert.True(Open("Pole"));
 
-				host.Do(Ui + "GimmicUnDisp", Ui + "GimmicUnDisp", Ui + "StageArrow LeftBtn", Ui + "StageArrow LeftBtn", "tap TrickPicture");
+				host.Do(Back, Back, Left, Left, "tap TrickPicture");
 				Assert.Equal(Line(43), Text());
 				Assert.True(Open("TrickPicture"));
 
@@ -97,7 +96,7 @@ namespace Game.Tests
 				}
 				Assert.Equal(Line(60), Text());
 				Assert.All(lamps, l => Assert.Equal("tenkey_lamp_clear", Sprite(l)));
-				host.Do(Ui + "TextUnDisp", Ui + "StageArrow RightBtn");
+				host.Do(Close, Right);
 				host.Do("tap DoorClose");
 				Leave(host, 15);
 			}
@@ -108,19 +107,19 @@ namespace Game.Tests
 		{
 			using (var host = Boot("st16"))
 			{
-				host.Do(Ui + "StageArrow RightBtn", "tap Table", "tap Item0");
+				host.Do(Right, "tap Table", "tap Item0");
 				Assert.Equal(Line(45), Text());
-				host.Do(Ui + "TextUnDisp", "tap Note");
+				host.Do(Close, "tap Note");
 				Assert.Equal(Line(46), Text());
 
 				// The butterfly, dragged onto its mark, stays there and shows the spot for the paper.
-				host.Do(Ui + "TextUnDisp", Ui + "StageArrow RightBtn", "tap Picture1");
+				host.Do(Close, Right, "tap Picture1");
 				Assert.False(Shown("Memo"));
 				host.Do("drag Butterfly 1.5 1");
 				Assert.True(Shown("Memo"));
 				Assert.False(Obj("Butterfly").collider2D.enabled);
 				Assert.Equal(new Vector3(1.5f, 1f, 0f), Obj("MiniButterfly").transform.localPosition);
-				host.Do(Ui + "UseItem ItemBox0", "tap Memo");
+				host.Do(Use(0), "tap Memo");
 				Assert.Equal(Line(47), Text());
 				Assert.True(Get<SpriteRenderer>("Memo1").enabled);
 				Assert.Equal("PictureUp", Obj("Butterfly").transform.parent.name);
@@ -147,7 +146,7 @@ namespace Game.Tests
 				}
 				Assert.Equal(Line(60), Text());
 				Assert.All(lamps, l => Assert.Equal("tenkey_lamp_clear", Sprite(l)));
-				host.Do(Ui + "TextUnDisp", Ui + "StageArrow RightBtn", Ui + "StageArrow RightBtn");
+				host.Do(Close, Right, Right);
 				host.Do("tap DoorClose");
 				Leave(host, 16);
 			}
@@ -160,25 +159,25 @@ namespace Game.Tests
 			{
 				host.Do("tap DoorClose");
 				Assert.Equal(Line(0), Text());
-				host.Do(Ui + "TextUnDisp", Ui + "StageArrow LeftBtn", "tap Item0");
+				host.Do(Close, Left, "tap Item0");
 				Assert.Equal(Line(48), Text());
-				host.Do(Ui + "TextUnDisp", Ui + "StageArrow RightBtn", "tap Shelf", "tap Hock", "tap Item1");
+				host.Do(Close, Right, "tap Shelf", "tap Hock", "tap Item1");
 				Assert.Equal(Line(49), Text());
 				Assert.False(Shown("Hock0"));
 				Assert.False(Shown("Hock1"));
 
 				// The umbrella selected, the clasp tapped: the two become the joined umbrella.
-				host.Do(Ui + "UseItem ItemBox0", "tap UmbrellaHock");
+				host.Do(Use(0), "tap UmbrellaHock");
 				NGUI_Toolbar_T toolT = Get<NGUI_Toolbar_T>("Toolbar_T");
 				Assert.Equal("item_umbrella02_1_s", toolT.ItemBox[0].spriteName);
 				Assert.False(toolT.ItemBox[1].enabled);
 				Assert.True(Open("item_umbrella02_1_s"));
 				host.Do("tap Umbrella0");
 				Assert.True(Shown("Umbrella1"));
-				host.Do(Ui + "GimmicItemUnDisp", Ui + "GimmicUnDisp", Ui + "GimmicUnDisp");
+				host.Do(ItemClose, Back, Back);
 
 				// The umbrella set on the sign shows the book; taking it gives the umbrella back.
-				host.Do(Ui + "StageArrow RightBtn", Ui + "UseItem ItemBox0", "tap Screen0");
+				host.Do(Right, Use(0), "tap Screen0");
 				Assert.True(Shown("Screen1"));
 				Assert.False(toolT.ItemBox[0].enabled);
 				host.Do("tap Item2");
@@ -187,7 +186,7 @@ namespace Game.Tests
 				Assert.Equal("item_umbrella02_1_s", toolT.ItemBox[0].spriteName);
 
 				// The safe at 8, 6, 4 turns the blackboard, which drops the ball.
-				host.Do(Ui + "GimmicItemUnDisp", Ui + "GimmicUnDisp", Ui + "GimmicUnDisp", Ui + "StageArrow RightBtn", "tap BaseBall0", "tap Tenkey");
+				host.Do(ItemClose, Right, "tap BaseBall0", "tap Tenkey");
 				TapTimes(host, "TenkeyBtn0", 8);
 				TapTimes(host, "TenkeyBtn1", 6);
 				TapTimes(host, "TenkeyBtn2", 3);
@@ -201,13 +200,13 @@ namespace Game.Tests
 				host.Do("wait 1");
 				Assert.True(Shown("BaseAnimationObj2"));
 				Assert.True(Shown("BaseBall1"));
-				Assert.False(Obj("ItemBox0").collider2D.enabled);
+				Assert.Equal("ItemBox0 can't be pressed now", host.Run(Use(0)));
 
 				host.Do("tap Item3", "tap Ball0", "tap Item4");
 				Assert.True(Obj("ItemBox0").collider2D.enabled);
 				Assert.Equal(Line(6), Text());
 				Assert.Equal("item_key_s", toolT.ItemBox[1].spriteName);
-				host.Do(Ui + "TextUnDisp", Ui + "GimmicUnDisp", Ui + "UseItem ItemBox1", Ui + "StageArrow RightBtn", Ui + "StageArrow RightBtn");
+				host.Do(Close, Back, Use(1), Right, Right);
 				host.Do("tap DoorClose");
 				Leave(host, 17);
 			}

@@ -93,7 +93,7 @@ namespace Game.Tests
 			using (var host = Boot())
 			{
 				// The close button also forgets the close-up, so taking the room's key won't reopen it.
-				host.Do("load st4", "wait 3", Right, "tap Table", "tap Item0", Close, "send \"UI Root\" GimmicUnDispNameDelete", Back);
+				host.Do("load st4", "wait 3", Right, "tap Table", "tap Item0", Close, Back);
 				Assert.False(Get<SpriteRenderer>("Pen").enabled);
 				Assert.False(Shown("Item0"));
 				host.Do(Right, "tap Baloon0");

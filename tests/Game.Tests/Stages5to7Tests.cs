@@ -87,7 +87,7 @@ namespace Game.Tests
 				// The magnet becomes the helicopter's foot, and it flies off on its own.
 				host.Do(Close, Back, Left, "tap Shelf", "tap Helicopter", "tap HelicopterUp0");
 				Assert.True(Shown("HelicopterUp0"));
-				host.Do("send \"UI Root\" UseItem ItemBox0", "tap HelicopterUp0");
+				host.Do(Use(0), "tap HelicopterUp0");
 				Assert.Equal(Line(16), Text());
 				Assert.True(Shown("HelicopterUp1"));
 				Assert.False(Shown("TextCloseBtn"));
@@ -111,11 +111,11 @@ namespace Game.Tests
 				host.Do("tap Item2");
 				Assert.Equal(Line(17), Text());
 				Assert.False(Obj("Block").activeSelf);
-				host.Do(Close, "tap HelicopterUp1", "send \"UI Root\" GimmicItemUnDisp", Back, Back, "tap Tenkey",
-					"send \"UI Root\" UseItem ItemBox0", "tap TenkeyBlock");
+				host.Do(Close, "tap HelicopterUp1", ItemClose, Back, Back, "tap Tenkey",
+					Use(0), "tap TenkeyBlock");
 				Assert.True(Get<SpriteRenderer>("TenkeyBlock").enabled);
 				Assert.Equal("tenkey_lamp_blanc", Sprite("Lamp0"));
-				host.Do("send \"UI Root\" UseItem ItemBox1", "tap TenkeyMagnet");
+				host.Do(Use(1), "tap TenkeyMagnet");
 				Assert.True(Get<SpriteRenderer>("RoomMagnet").enabled);
 				Assert.Equal("tenkey_lamp_clear", Sprite("Lamp0"));
 				Assert.Equal(Line(60), Text());
@@ -136,7 +136,7 @@ namespace Game.Tests
 				// The pencil rubbed over the blank note brings out the pendulum's signs.
 				host.Do(Close, Back, Left, "tap Shelf", "tap Note");
 				Assert.Null(Text());
-				host.Do("send \"UI Root\" UseItem ItemBox0", "tap Note", "wait 0.6");
+				host.Do(Use(0), "tap Note", "wait 0.6");
 				Assert.Equal(1f, Get<SpriteRenderer>("Note").color.a);
 				Assert.Equal(Line(20), Text());
 
