@@ -17,11 +17,12 @@ namespace Host
 
 		public GameServer Server { get; private set; }
 
-		public GameHost()
+		/// <summary>Points the game at the server stand-in, or at the server the user names.</summary>
+		public GameHost(string serverUrl = null)
 		{
 			Engine.Reset();
 			Server = new GameServer();
-			Environment.SetEnvironmentVariable("GAME_SERVER_URL", Server.BaseURL);
+			Environment.SetEnvironmentVariable("GAME_SERVER_URL", serverUrl ?? Server.BaseURL);
 			Scenes.SceneList.Register();
 		}
 
@@ -261,18 +262,32 @@ namespace Host
 				sb.Append(widget is UISprite ? " sprite " + ((UISprite)widget).spriteName : string.Empty)
 					.Append(widget is UILabel ? " \"" + ((UILabel)widget).text + "\"" : string.Empty)
 					.Append(widget.enabled ? string.Empty : " (hidden)")
-					.Append(widget.color.a < 1f ? string.Format(CultureInfo.InvariantCulture, " alpha {0:F2}", widget.color.a) : string.Empty);
+					.Append(Colour(widget.color));
 			}
 			var sprite = go.GetComponent<SpriteRenderer>();
 			if (sprite != null)
 			{
-				sb.Append(sprite.enabled ? " shown" : " (hidden)")
-					.Append(sprite.color.a < 1f ? string.Format(CultureInfo.InvariantCulture, " alpha {0:F2}", sprite.color.a) : string.Empty);
+				sb.Append(sprite.enabled ? " shown" : " (hidden)").Append(Colour(sprite.color));
 			}
 			var tk2d = go.GetComponent<tk2dSprite>();
 			if (tk2d != null)
 			{
-				sb.Append(" sprite " + tk2d.GetCurrentSpriteDef().name).Append(go.renderer.enabled ? string.Empty : " (hidden)");
+				sb.Append(" sprite " + tk2d.GetCurrentSpriteDef().name).Append(go.renderer.enabled ? string.Empty : " (hidden)")
+					.Append(Colour(tk2d.color));
+			}
+			var anchor = go.GetComponent<UIAnchor>();
+			if (anchor != null)
+			{
+				sb.AppendFormat(CultureInfo.InvariantCulture, " offset {0:0.##},{1:0.##}", anchor.pixelOffset.x, anchor.pixelOffset.y);
+			}
+			Vector3 angles = go.transform.localEulerAngles, scale = go.transform.localScale;
+			if (angles != Vector3.zero)
+			{
+				sb.AppendFormat(CultureInfo.InvariantCulture, " rotated {0:0.##},{1:0.##},{2:0.##}", angles.x, angles.y, angles.z);
+			}
+			if (scale != Vector3.one)
+			{
+				sb.AppendFormat(CultureInfo.InvariantCulture, " scale {0:0.##},{1:0.##},{2:0.##}", scale.x, scale.y, scale.z);
 			}
 			var input = go.GetComponent<UIInput>();
 			if (input != null)
@@ -305,6 +320,13 @@ namespace Host
 			{
 				Describe(sb, child.gameObject, depth + 1);
 			}
+		}
+
+		/// <summary>A colour other than white, and an alpha under 1.</summary>
+		private static string Colour(Color c)
+		{
+			return (c.r == 1f && c.g == 1f && c.b == 1f ? string.Empty : string.Format(CultureInfo.InvariantCulture, " colour {0:F2},{1:F2},{2:F2}", c.r, c.g, c.b))
+				+ (c.a < 1f ? string.Format(CultureInfo.InvariantCulture, " alpha {0:F2}", c.a) : string.Empty);
 		}
 
 		public void Dispose()

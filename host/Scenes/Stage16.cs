@@ -21,6 +21,7 @@ namespace Host.Scenes
 			SpriteRenderer note = noteAt.Add<SpriteRenderer>();
 			note.enabled = false;
 			noteAt.collider2D.enabled = false;
+			f.ItemCloseUp("item_memo_s");
 
 			// Room 3: the frame's flower, its mark, and the flower in its two states.
 			GameObject baseFlowerUp = f.CloseUp("BaseFlowr");

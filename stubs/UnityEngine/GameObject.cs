@@ -11,6 +11,8 @@ namespace UnityEngine
 		internal readonly List<Component> components = new List<Component>();
 		internal bool keep;
 		internal bool prefab;
+		/// <summary>A placeholder for missing art: it has nothing to show, so its clones end with their frame.</summary>
+		internal bool blank;
 		private bool active = true;
 		private string objname;
 

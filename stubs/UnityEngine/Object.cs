@@ -103,6 +103,10 @@ namespace UnityEngine
 			clone.name = source.name + "(Clone)";
 			Engine.building--;
 			Engine.AwakePending();
+			if (source.blank)
+			{
+				Destroy(clone);
+			}
 			return clone;
 		}
 

@@ -109,10 +109,15 @@ namespace UnityEngine
 
 	public static class Resources
 	{
-		/// <summary>The art is missing: every path gives a blank placeholder prefab of that name.</summary>
+		/// <summary>
+		/// The art is missing: every path gives a blank placeholder prefab of that name, whose clones,
+		/// like an effect that has played, are gone at the end of their frame.
+		/// </summary>
 		public static Object Load(string path)
 		{
-			return Engine.Prefab(path);
+			GameObject go = Engine.Prefab(path);
+			go.blank = true;
+			return go;
 		}
 	}
 

@@ -1,4 +1,8 @@
+using System;
+using System.IO;
 using System.Linq;
+using System.Net;
+using System.Net.Sockets;
 using Host;
 using UnityEngine;
 using Xunit;
@@ -42,23 +46,36 @@ namespace Game.Tests
 		[Fact]
 		public void BootWithNoServerAnsweringFallsBackAndReachesTitle()
 		{
-			using (var host = new GameHost())
+			// The user points the start at a port where nothing listens.
+			var port = new TcpListener(IPAddress.Loopback, 0);
+			port.Start();
+			string url = "http://127.0.0.1:" + ((IPEndPoint)port.LocalEndpoint).Port + "/";
+			port.Stop();
+			Environment.SetEnvironmentVariable("GAME_SERVER_URL", url);
+			TextWriter console = Console.Out;
+			var output = new StringWriter();
+			Console.SetIn(new StringReader("look\nquit\n"));
+			Console.SetOut(output);
+			try
 			{
-				host.Server.Dispose();
-				host.Boot();
-
-				Assert.Equal("Title", Application.loadedLevelName);
-				Assert.Equal(string.Empty, ServerExamination.BaseURL);
-				Assert.Equal("adon", PlayerPrefs.GetString("adenable"));
-				Assert.Equal("nend", PlayerPrefs.GetString("interstitialmode"));
-				Assert.Equal("com.app.supp.aaaaaa", PlayerPrefs.GetString("actadPackage"));
-				Assert.Equal(0, PlayerPrefs.GetInt("actadRate"));
-				Assert.Equal("https://store.example/app", PlayerPrefs.GetString("lineurl"));
-				Assert.Equal("https://store.example/app", PlayerPrefs.GetString("reviewurl"));
-				Assert.False(PlayerPrefs.HasKey("toolpos"));
-				Assert.Single(Engine.Objects, o => o.GetComponent<AdManager>() != null);
-				Assert.Contains(Engine.Errors, e => e.StartsWith("LoadXML Err!!!"));
+				Program.Main(new string[0]);
 			}
+			finally
+			{
+				Console.SetOut(console);
+				Environment.SetEnvironmentVariable("GAME_SERVER_URL", null);
+			}
+			Assert.Contains("Title at", output.ToString());
+			Assert.Equal(string.Empty, ServerExamination.BaseURL);
+			Assert.Equal("adon", PlayerPrefs.GetString("adenable"));
+			Assert.Equal("nend", PlayerPrefs.GetString("interstitialmode"));
+			Assert.Equal("com.app.supp.aaaaaa", PlayerPrefs.GetString("actadPackage"));
+			Assert.Equal(0, PlayerPrefs.GetInt("actadRate"));
+			Assert.Equal("https://store.example/app", PlayerPrefs.GetString("lineurl"));
+			Assert.Equal("https://store.example/app", PlayerPrefs.GetString("reviewurl"));
+			Assert.False(PlayerPrefs.HasKey("toolpos"));
+			Assert.Single(Engine.Objects, o => o.GetComponent<AdManager>() != null);
+			Assert.Contains(Engine.Errors, e => e.StartsWith("LoadXML Err!!!"));
 		}
 	
 

@@ -56,7 +56,7 @@ namespace Game.Tests
 				Assert.False(Logged(goodad));
 				PlayerPrefs.SetInt("interstitialselectrate", 100);
 				host.Do("load StageSelect", "wait 0.5");
-				Assert.Equal(120f, Get<UIAnchor>("Toolbar_B").pixelOffset.y);
+				Assert.Contains("Toolbar_B offset 0,120", Host.GameHost.Look());
 				Assert.True(Shown("Fead"));
 				Assert.InRange(Get<UISprite>("FeadOutBG").color.a, 0.4f, 0.6f);
 				Assert.False(Logged(goodad));

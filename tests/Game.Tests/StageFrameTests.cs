@@ -14,7 +14,7 @@ namespace Game.Tests
 			{
 				host.Do("load st1", "tap Bench");
 				Assert.False(Shown("BenchUp0"));
-				Assert.DoesNotContain(Engine.Objects, o => o.name == "TouchBase(Clone)");
+				Assert.False(Logged("Audio plays: タッチ"));
 
 				host.Do("press OpeningGoEnd", "wait 3", "tap Bench");
 				Assert.True(Open("Bench"));
@@ -22,8 +22,9 @@ namespace Game.Tests
 				Assert.True(Shown("UpCloseBtn"));
 				Assert.True(Banner("アップ画面バナー"));
 				Assert.False(Banner("下段バナー"));
-				Assert.Contains(Engine.Objects, o => o.name == "TouchBase(Clone)");
+				// The tap's effect, placeholder art, is gone once its frame ends.
 				Assert.True(Logged("Audio plays: タッチ"));
+				Assert.DoesNotContain("TouchBase", Host.GameHost.Look());
 				Transform bench = Obj("Room0").transform.FindChild("Bench");
 				Assert.NotEqual(1f, bench.localScale.x);
 				host.Do("wait 0.2");

@@ -106,6 +106,7 @@ namespace Game.Tests
 				var red = new Color(0.843f, 0.086f, 0.16f);
 				host.Do("tap Lamp0", "tap Lamp0");
 				Assert.Equal(red, Get<SpriteRenderer>("Red5").color);
+				Assert.Contains("Red5 shown colour 0.84,0.09,0.16", Host.GameHost.Look());
 				Assert.Equal(Color.white, Get<SpriteRenderer>("Red6").color);
 				host.Do("tap Lamp0", "tap Lamp0", "tap Lamp0");
 				Assert.Equal(Color.white, Get<SpriteRenderer>("Red4").color);

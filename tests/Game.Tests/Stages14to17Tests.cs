@@ -109,6 +109,7 @@ namespace Game.Tests
 			{
 				host.Do(Right, "tap Table", "tap Item0");
 				Assert.Equal(Line(45), Text());
+				Assert.True(Open("item_memo_s"));
 				host.Do(Close, "tap Note");
 				Assert.Equal(Line(46), Text());
 

@@ -72,7 +72,7 @@ namespace Game.Tests
 				host.Do("wait 1.2");
 				Assert.Null(Text());
 				Assert.True(Open("Tenkey"));
-				Assert.False(Obj("Item1").collider2D.enabled);
+				Assert.Contains("Item1 shown scale 0.48,0.48,1 (untouchable)", Host.GameHost.Look());
 				host.Do("wait 0.4");
 				Assert.Equal(1f, Obj("Item1").transform.localScale.x);
 				host.Do("tap Item1");

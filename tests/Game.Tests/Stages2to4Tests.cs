@@ -58,6 +58,7 @@ namespace Game.Tests
 				Assert.True(Logged("Audio plays: 額縁"));
 				host.Do("tap PictureUp0", Close, Right, "tap Picture1", "tap PictureUp1");
 				Assert.Equal(270f, Obj("Picture0").transform.localEulerAngles.z);
+				Assert.Contains("Picture0 shown rotated 0,0,270", Host.GameHost.Look());
 				Assert.Equal(90f, Obj("Picture1").transform.localEulerAngles.z);
 				host.Do(Close, Left, Left, "tap Tenkey");
 
