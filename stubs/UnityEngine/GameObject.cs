@@ -113,8 +113,8 @@ namespace UnityEngine
 
 		/// <summary>
 		/// Calls the named method, private ones included, on every MonoBehaviour of this object; a
-		/// string argument is converted to the method's parameter type; one that can't be is logged as an
-		/// error. A coroutine is started.
+		/// string argument is converted to the method's parameter type, and one that can't be is
+		/// logged as an error. A coroutine is started.
 		/// </summary>
 		public void SendMessage(string methodName, object value = null)
 		{

@@ -18,7 +18,8 @@ namespace UnityEngine
 
 	/// <summary>
 	/// Play records that the clip plays; a clip that the scene gives a length and an event sends
-	/// that event to this object once it has played that long, as Unity's animation events do.
+	/// that event to this object once it has played that long, as Unity's animation events do. A
+	/// MonoBehaviour here, so that the clip plays as a coroutine and stops with its object.
 	/// </summary>
 	public class Animation : MonoBehaviour
 	{
