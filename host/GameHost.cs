@@ -139,7 +139,7 @@ namespace Host
 		private static GameObject Named(string name)
 		{
 			return Engine.Objects.Where(o => o.activeInHierarchy && o.name == name)
-				.OrderBy(o => o.collider2D != null && o.collider2D.enabled || o.collider != null && o.collider.enabled ? 0 : 1)
+				.OrderBy(o => CanTouch(o) ? 0 : 1)
 				.FirstOrDefault();
 		}
 
