@@ -174,7 +174,7 @@ namespace Host
 
 		/// <summary>
 		/// Presses a UI button: each call it carries runs, in order, while it and its parents are
-		/// shown and its collider is on.
+		/// shown, its collider is on and no blocker lies in front of it.
 		/// </summary>
 		private static string Press(string name)
 		{
@@ -184,7 +184,7 @@ namespace Host
 			{
 				return "no button " + name + " here";
 			}
-			if (!CanTouch(go))
+			if (!CanPress(go))
 			{
 				return name + " can't be pressed now";
 			}
@@ -216,6 +216,18 @@ namespace Host
 		private static bool CanTouch(GameObject go)
 		{
 			return go.activeInHierarchy && (go.collider2D != null ? go.collider2D.enabled : go.collider != null && go.collider.enabled);
+		}
+
+		/// <summary>
+		/// As NGUI gives a press to the front collider under it: a button can be pressed while no shown
+		/// collider that carries no calls (a blocker) and was built after it (in front) holds its place.
+		/// </summary>
+		private static bool CanPress(GameObject button)
+		{
+			Vector3 at = button.transform.position;
+			return CanTouch(button) && !Engine.Objects.SkipWhile(o => o != button).Any(o => o.collider2D != null && CanTouch(o)
+				&& o.GetComponent<UIButtonMessage>() == null && o.GetComponent<UIInput>() == null
+				&& Math.Abs(at.x - o.transform.position.x) <= o.collider2D.size.x / 2 && Math.Abs(at.y - o.transform.position.y) <= o.collider2D.size.y / 2);
 		}
 
 		/// <summary>A call from outside the scenes: the function sent to the object, shown or hidden.</summary>
@@ -303,7 +315,7 @@ namespace Host
 			{
 				sb.Append(" (untouchable)");
 			}
-			else if (go.GetComponent<UIButtonMessage>() != null && CanTouch(go))
+			else if (go.GetComponent<UIButtonMessage>() != null && CanPress(go))
 			{
 				sb.Append(" [press]");
 			}

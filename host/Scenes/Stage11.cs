@@ -36,7 +36,8 @@ namespace Host.Scenes
 			GameObject inputPlace = StageFrame.Place("InputPlace", tenkeyUp);
 
 			// The input field (UI): its label shows what is typed, and the GameManager receives it as
-			// OnAnswerInput. The close-up's close button hides the field as well.
+			// OnAnswerInput. The close-up's close button, and the message's that closes the close-up with
+			// it, hide the field as well.
 			GameObject inputText = Obj("InputText", f.UIRoot);
 			UIInput input = inputText.Add<UIInput>();
 			inputText.Add<Collider2D>();
@@ -45,6 +46,7 @@ namespace Host.Scenes
 			input.target = f.GameManager;
 			input.functionName = "OnAnswerInput";
 			f.ToolbarB.transform.FindChild("UpCloseBtn").Calls(f.GameManager, "GimmicUnDisp");
+			f.ToolbarB.transform.FindChild("TextCloseBtn").Calls(f.GameManager, "GimmicUnDisp");
 
 			f.Gm.Set("Partaion", partaion).Set("Wheel", wheel).Set("Hint", hint)
 				.Set("ui_camera", GameObject.Find("UI Camera").GetComponent<Camera>())

@@ -82,29 +82,16 @@ namespace Host.Scenes
 			return f;
 		}
 
+		/// <summary>
+		/// Builds the UI in NGUI's depth order, the front last: the toolbars and the clear panel, then
+		/// MenuCollider with the menu and the tutorial in front of it, then HintCollider with
+		/// BtnHintClose alone in front of it, and the cut-in over all.
+		/// </summary>
 		private void BuildUI(bool cutin)
 		{
 			UIRoot = Obj("UI Root", null, 0f, 1000f);
 			NGUIManager manager = UIRoot.Add<NGUIManager>();
 			UIRoot.Add<NGUI_Text>();
-			GameObject menuCollider = Obj("MenuCollider", UIRoot, 0f, 0f, 0f, "MenuCollider");
-			menuCollider.Add<Collider2D>();
-			GameObject hintCollider = Obj("HintCollider", UIRoot, 0f, 0f, 0f, "HintCollider");
-			hintCollider.Add<Collider2D>();
-
-			Info = Obj("Info", UIRoot, 0f, 20f);
-			UISprite menuBtn = Button("MenuBtn", Info, "btn_menu_01").Calls(UIRoot, "MenuBtnPush");
-			GameObject menu = Obj("Menu", Info).Hidden();
-			GameObject buttons = Obj("Buttons", Info, 0f, -10f);
-			string[,] links = { { "BtnReport", "BtnReportPush" }, { "BtnMoreApp", "MoreAppBtnPush" }, { "BtnReview", "ReviewPush" },
-				{ "BtnAsobi", "BtnAsobiPush" }, { "BtnTuto", "BtnTutoPush" } };
-			for (int i = 0; i < links.GetLength(0); i++)
-			{
-				Button(links[i, 0], buttons).Calls(UIRoot, links[i, 1]);
-			}
-			buttons.SetActive(false);
-			NGUI_Info info = Info.Add<NGUI_Info>().Set("Menu", menu).Set("Buttons", buttons);
-			info.MenuBtn = menuBtn;
 
 			Toolbar = Obj("Toolbar", UIRoot);
 			ToolbarT = Obj("Toolbar_T", Toolbar, 0f, 10f, 0f, "Toolbar_T");
@@ -120,15 +107,11 @@ namespace Host.Scenes
 			UISprite cursor = Sprite("Cursor", ToolbarT, "item_cursor");
 			cursor.enabled = false;
 			GameObject btnHint = Button("BtnHint", ToolbarT, "btn_hint", 20f).Calls(UIRoot, "HintDisp").gameObject;
-			GameObject btnHintClose = Button("BtnHintClose", ToolbarT, "btn_hint_close").Calls(UIRoot, "HintUnDisp").gameObject;
-			btnHintClose.Add<BtnPos>().Set("Btn", btnHint);
-			btnHintClose.SetActive(false);
-			AdWebViewHint hint = Obj("AdWebViewHint", ToolbarT, 22f).Add<AdWebViewHint>().Set("Info", Info);
-			NGUI_Toolbar_T toolT = ToolbarT.Add<NGUI_Toolbar_T>().Set("BtnHintClose", btnHintClose).Set("HintCollider", hintCollider).Set("hintview", hint);
+			AdWebViewHint hint = Obj("AdWebViewHint", ToolbarT, 22f).Add<AdWebViewHint>();
+			NGUI_Toolbar_T toolT = ToolbarT.Add<NGUI_Toolbar_T>().Set("hintview", hint);
 			toolT.Cursor = cursor;
 			toolT.UseItemBox = useItemBox;
 			toolT.ItemBox = itemBox;
-			toolT.MenuBtn = menuBtn.gameObject;
 			toolT.BtnHint = btnHint;
 
 			ToolbarB = Obj("Toolbar_B", Toolbar, 0f, -10f, 0f, "Toolbar_B");
@@ -143,6 +126,37 @@ namespace Host.Scenes
 			toolB.Text = Obj("Text", ToolbarB, 0f, 8f).Add<UILabel>();
 			toolB.Text.gameObject.SetActive(false);
 
+			GameObject rectangle = Obj("Rectangle", UIRoot, 0f, 60f);
+			foreach (string b in new[] { "Next", "Retry", "Home" })
+			{
+				Button(b, rectangle).Calls(UIRoot, "Scene" + b);
+			}
+			rectangle.SetActive(false);
+			GameObject fead = Obj("Fead", UIRoot, 0f, 80f);
+			UISprite feadSprite = Black("FeadSprite", fead, 0f);
+			fead.SetActive(false);
+			GameObject moreApp = Obj("MoreApp", UIRoot).Hidden();
+
+			GameObject stageNo = Obj("StageNo", UIRoot, 0f, 90f);
+			stageNo.Add<NoChange>().Set("Nums", new[] { Sprite("Num0", stageNo), Sprite("Num1", stageNo) });
+
+			Blocker(Obj("MenuCollider", UIRoot, 0f, 0f, 0f, "MenuCollider"));
+			Info = Obj("Info", UIRoot, 0f, 20f);
+			UISprite menuBtn = Button("MenuBtn", Info, "btn_menu_01").Calls(UIRoot, "MenuBtnPush");
+			GameObject menu = Obj("Menu", Info).Hidden();
+			GameObject buttons = Obj("Buttons", Info, 0f, -10f);
+			string[,] links = { { "BtnReport", "BtnReportPush" }, { "BtnMoreApp", "MoreAppBtnPush" }, { "BtnReview", "ReviewPush" },
+				{ "BtnAsobi", "BtnAsobiPush" }, { "BtnTuto", "BtnTutoPush" } };
+			for (int i = 0; i < links.GetLength(0); i++)
+			{
+				Button(links[i, 0], buttons).Calls(UIRoot, links[i, 1]);
+			}
+			buttons.SetActive(false);
+			NGUI_Info info = Info.Add<NGUI_Info>().Set("Menu", menu).Set("Buttons", buttons);
+			info.MenuBtn = menuBtn;
+			toolT.MenuBtn = menuBtn.gameObject;
+			hint.Set("Info", Info);
+
 			GameObject tuto = Obj("Tuto", UIRoot, 0f, 40f);
 			var pages = new GameObject[3];
 			for (int i = 0; i < pages.Length; i++)
@@ -156,28 +170,32 @@ namespace Host.Scenes
 			Button("TutoClose", tuto).Calls(tuto, "Close");
 			tuto.SetActive(false);
 
-			GameObject rectangle = Obj("Rectangle", UIRoot, 0f, 60f);
-			foreach (string b in new[] { "Next", "Retry", "Home" })
-			{
-				Button(b, rectangle).Calls(UIRoot, "Scene" + b);
-			}
-			rectangle.SetActive(false);
-			GameObject fead = Obj("Fead", UIRoot, 0f, 80f);
-			UISprite feadSprite = Black("FeadSprite", fead, 0f);
-			fead.SetActive(false);
-			GameObject moreApp = Obj("MoreApp", UIRoot).Hidden();
+			GameObject hintCollider = Blocker(Obj("HintCollider", UIRoot, 0f, 0f, 0f, "HintCollider"));
+			GameObject btnHintClose = Button("BtnHintClose", ToolbarT, "btn_hint_close").Calls(UIRoot, "HintUnDisp").gameObject;
+			btnHintClose.Add<BtnPos>().Set("Btn", btnHint);
+			btnHintClose.SetActive(false);
+			toolT.Set("BtnHintClose", btnHintClose).Set("HintCollider", hintCollider);
 			manager.Set("info", info).Set("toolT", toolT).Set("toolB", toolB).Set("Tuto", tuto).Set("Rectangle", rectangle)
 				.Set("Fead", fead).Set("FeadBG", feadSprite).Set("MoreApp", moreApp);
-
-			GameObject stageNo = Obj("StageNo", UIRoot, 0f, 90f);
-			stageNo.Add<NoChange>().Set("Nums", new[] { Sprite("Num0", stageNo), Sprite("Num1", stageNo) });
 
 			if (cutin)
 			{
 				GameObject cut = Obj("Cutin", UIRoot, 0f, 100f);
-				cut.Add<NGUI_Cutin>().Set("Cutin", cut).Set("Label", Obj("Label", cut).Add<UILabel>()).Set("Collider", Black("Collider", cut, 1f));
+				UISprite cover = Black("Collider", cut, 1f);
+				Blocker(cover.gameObject);
+				cut.Add<NGUI_Cutin>().Set("Cutin", cut).Set("Label", Obj("Label", cut).Add<UILabel>()).Set("Collider", cover);
 				Obj("CutinCollider", null, 0f, 0f, -6f, "CutinCollider").Tappable(40f, 40f);
 			}
+		}
+
+		/// <summary>
+		/// A UI blocker: a collider over the whole UI that carries no calls, so it catches the presses
+		/// on the buttons built before it.
+		/// </summary>
+		private static GameObject Blocker(GameObject go)
+		{
+			go.Add<Collider2D>().size = new Vector2(400f, 400f);
+			return go;
 		}
 
 		/// <summary>A UI button: a sprite with a collider; its calls are added with Calls.</summary>

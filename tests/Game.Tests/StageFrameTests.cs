@@ -158,6 +158,7 @@ namespace Game.Tests
 				Assert.True(menuBtn.collider2D.enabled);
 				Assert.Equal(Vector3.zero, Obj("Buttons").transform.localPosition);
 				Assert.False(Logged("Ad interstitial shown: goodad"));
+				Assert.Equal("RightBtn can't be pressed now", host.Run(Right));
 
 				host.Do("press BtnReport", "press BtnMoreApp", "press BtnAsobi", "press BtnReview");
 				Assert.Contains(Engine.Log, l => l.StartsWith("OpenURL mailto:bugreport@mail.example?subject=%E8%84%B1") && l.EndsWith("ver100") && !l.Contains("+"));
@@ -178,6 +179,7 @@ namespace Game.Tests
 				Assert.Equal("btn_menu_01", menuBtn.spriteName);
 				Assert.False(Shown("Menu"));
 				Assert.False(Shown("Buttons"));
+				host.Do(Right);
 
 				PlayerPrefs.SetInt("interstitialmenurate", 100);
 				host.OpenStage1();
@@ -220,6 +222,7 @@ namespace Game.Tests
 				Assert.True(Shown("BtnHintClose"));
 				Assert.Equal(Obj("BtnHint").transform.position, Obj("BtnHintClose").transform.position);
 				Assert.True(Shown("HintCollider"));
+				Assert.Equal("RightBtn can't be pressed now", host.Run(Right));
 				Assert.True(web.visibility);
 				Assert.False(Banner("下段バナー"));
 				Assert.Contains(host.Server.Requests, r => r == "hint_update.php hash=" + PlayerPrefs.GetString("hash") + "&os=1");
@@ -229,6 +232,7 @@ namespace Game.Tests
 				Assert.False(Shown("HintCollider"));
 				Assert.False(web.visibility);
 				Assert.True(Banner("下段バナー"));
+				host.Do(Right, Left);
 
 				host.Do("tap Bench", "press BtnHint");
 				Assert.False(Banner("アップ画面バナー"));
@@ -328,14 +332,17 @@ namespace Game.Tests
 		{
 			using (var host = Boot())
 			{
-				host.Do("load st1", "wait 0.6");
-				Assert.Equal("第一章", Get<UILabel>("Label").text);
+				host.Do("load st2", "wait 0.6");
+				Assert.Equal("第二章", Get<UILabel>("Label").text);
 				Assert.Equal(1f, Get<UILabel>("Label").color.a, 2);
 				Assert.True(Shown("CutinCollider"));
+				Assert.Equal("MenuBtn can't be pressed now", host.Run("press MenuBtn"));
 				host.Do("wait 1.6");
 				Assert.False(Shown("Cutin"));
 				Assert.False(Shown("CutinCollider"));
-				Assert.Equal("1", Get<UISprite>("Num0").spriteName);
+				host.Do("press MenuBtn");
+				Assert.True(Shown("Menu"));
+				Assert.Equal("2", Get<UISprite>("Num0").spriteName);
 				Assert.False(Shown("Num1"));
 				Assert.Empty(Engine.Errors);
 			}

@@ -63,7 +63,9 @@ namespace Game.Tests
 				Assert.Equal("tenkey_lamp_clear", Lamp(0));
 				Assert.False(Obj("Room0").transform.FindChild("Tenkey").collider2D.enabled);
 				Assert.Equal("InputText can't be typed in now", host.Run("type InputText kuchibiru"));
-				host.Do("wait 0.3", Close, "tap DoorClose", "tap DoorOpen", "tap Clear", "wait 1");
+				host.Do("wait 0.3", Close);
+				Assert.False(Shown("InputText"));
+				host.Do("tap DoorClose", "tap DoorOpen", "tap Clear", "wait 1");
 				Assert.Equal("tenkey_lamp_clear", Lamp(1));
 				Assert.Equal("clear", PlayerPrefs.GetString("ClearStage_11"));
 				Assert.True(Shown("Rectangle"));
