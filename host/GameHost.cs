@@ -224,10 +224,9 @@ namespace Host
 		/// </summary>
 		private static bool CanPress(GameObject button)
 		{
-			Vector3 at = button.transform.position;
 			return CanTouch(button) && !Engine.Objects.SkipWhile(o => o != button).Any(o => o.collider2D != null && CanTouch(o)
 				&& o.GetComponent<UIButtonMessage>() == null && o.GetComponent<UIInput>() == null
-				&& Math.Abs(at.x - o.transform.position.x) <= o.collider2D.size.x / 2 && Math.Abs(at.y - o.transform.position.y) <= o.collider2D.size.y / 2);
+				&& o.collider2D.OverlapPoint(button.transform.position));
 		}
 
 		/// <summary>A call from outside the scenes: the function sent to the object, shown or hidden.</summary>

@@ -259,7 +259,7 @@ namespace UnityEngine
 			return front;
 		}
 
-		private static bool Holds(Component c, Vector2 point)
+		internal static bool Holds(Component c, Vector2 point)
 		{
 			Vector2 size = c is Collider2D ? ((Collider2D)c).size : (Vector2)((Collider)c).size;
 			Vector3 center = c.transform.position;

@@ -8,6 +8,11 @@ namespace UnityEngine
 	public class Collider2D : Behaviour
 	{
 		public Vector2 size = Vector2.one;
+
+		public bool OverlapPoint(Vector2 point)
+		{
+			return Engine.Holds(this, point);
+		}
 	}
 
 	public class Collider : Behaviour
