@@ -238,10 +238,9 @@ public class GM_Base : Singleton<GM_Base> {
         FeadCollider.SetActive(false);
         FeadBG.SetActive(false);
 
-        if (PlayerPrefs.GetString("adenable", "adon") == "adon")
+        if (Singleton<AdManager>.Instance != null && PlayerPrefs.GetString("adenable", "adon") == "adon")
         {
 
-            // Unlike the other calls, this one has no null check on AdManager.
             Singleton<AdManager>.Instance.RectangleShow("クリア");
         }
 

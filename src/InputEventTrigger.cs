@@ -62,9 +62,8 @@ public class InputEventTrigger : MonoBehaviour
 		Collider2D col = Physics2D.OverlapPoint (pos);
 
 		if (col != null) {
-			// A downward ray of infinite length from the tap point finds the first taplayers
-			// collider at or below it.
-			var hit2d = Physics2D.Raycast (pos, -Vector2.up,float.PositiveInfinity, taplayers);
+			// A ray with no direction finds the first taplayers collider at the tap point itself.
+			var hit2d = Physics2D.Raycast (pos, Vector2.zero,float.PositiveInfinity, taplayers);
 			if (hit2d) {
 				if (Input.GetMouseButtonDown (0)) {
 					ButtonDown (hit2d.transform);
@@ -90,7 +89,7 @@ public class InputEventTrigger : MonoBehaviour
 			Collider2D col = Physics2D.OverlapPoint (pos);
 
 			if (col != null) {
-				var hit2d = Physics2D.Raycast (pos, -Vector2.up,float.PositiveInfinity, taplayers);
+				var hit2d = Physics2D.Raycast (pos, Vector2.zero,float.PositiveInfinity, taplayers);
 				if (hit2d) {
 					if (touch.phase == TouchPhase.Began) {
 						ButtonDown (hit2d.transform);

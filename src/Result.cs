@@ -100,8 +100,10 @@ public class Result : MonoBehaviour
 		}
 
 		// The review popup only opens after the fade is done, so it never shows under the black
-		// overlay.
-		this.ReviewPopUpDisp();
+		// overlay, and not once the review button has been pressed.
+		if (PlayerPrefs.GetString("ReviewFin") != "Fin") {
+			this.ReviewPopUpDisp();
+		}
 
 		FeadOutBG.SetActive(false);
 

@@ -10,7 +10,7 @@ namespace UnityEngine
 		public Vector2(float x, float y) { this.x = x; this.y = y; }
 
 		public static Vector2 one { get { return new Vector2(1f, 1f); } }
-		public static Vector2 up { get { return new Vector2(0f, 1f); } }
+		public static Vector2 zero { get { return new Vector2(0f, 0f); } }
 
 		public static Vector2 Lerp(Vector2 a, Vector2 b, float t)
 		{
