@@ -576,7 +576,7 @@ public class GM_St19 : GM_Base {
 
 		FeadCollider.SetActive(true);
 
-		NGUIExtention.SetActive(FeadBG, true);
+		FeadBG.SetActive(true);
 
 		float starttime = Time.timeSinceLevelLoad;
 		float diff = (Time.timeSinceLevelLoad - starttime);
@@ -587,7 +587,7 @@ public class GM_St19 : GM_Base {
 		{
 			diff = (Time.timeSinceLevelLoad - starttime);
 			float alpha = Mathf.Lerp(0f,1f,diff/interval);
-			NGUIExtention.SetColor(FeadBG,alpha);
+			FeadBG.SetColor(alpha);
 			yield return null;
 		}
 		Application.LoadLevel("Result");

@@ -84,7 +84,7 @@ public class GM_St4 : GM_Base {
 			// Item[1] becomes tappable.
 			Baloon[0].SetActive( false );
 			Baloon[1].SetActive( true );
-			MyExtention.SetActive(Item[1],true);
+			Item[1].SetActive(true);
 
 			Key.Play();
 		}

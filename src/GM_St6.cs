@@ -176,10 +176,10 @@ public class GM_St6 : GM_Base {
 		ShelfHelicoptr[0].SetActive( false );
 		ShelfHelicoptr[1].SetActive( true );
 		toolB.UpCloseBtn.SetActive( false );
-		MyExtention.SetActive(Item[2],true);
+		Item[2].SetActive(true);
 		yield return StartCoroutine(HeliFeadOut(1));
 		Fead[1].enabled = false;
-		MyExtention.SetActive(Item[1],false);
+		Item[1].SetActive(false);
 		toolB.UpCloseBtn.SetActive( true );
 		toolT.MenuBtn.collider2D.enabled = true;
 		toolT.BtnHint.collider2D.enabled = true;
@@ -201,7 +201,7 @@ public class GM_St6 : GM_Base {
 			diff = Time.timeSinceLevelLoad - starttime;
 			var alpha = Mathf.Lerp(0f, 1f, diff / interval);
 
-			MyExtention.SetColor(Fead[ no ], alpha);
+			Fead[ no ].SetColor(alpha);
 			yield return null;
 		}
 	}
@@ -215,7 +215,7 @@ public class GM_St6 : GM_Base {
 			diff = Time.timeSinceLevelLoad - starttime;
 			var alpha = Mathf.Lerp(1f, 0f, diff / interval);
 
-			MyExtention.SetColor(Fead[ no ], alpha);
+			Fead[ no ].SetColor(alpha);
 			yield return null;
 		}
 	}
