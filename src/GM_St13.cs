@@ -1,4 +1,4 @@
-using System.Collections.Generic;
+using System.Collections;
 using UnityEngine;
 
 /// <summary>
@@ -54,26 +54,26 @@ public class GM_St13 : GM_Base
     public override void Start()
     {
         base.Start();
-        gimmic_group.GetGimmicEvent("Item0").DownEvent = new System.Action(ItemGet0);
-        stage_group.GetGimmicEvent("Base").DownEvent = new System.Action(BaseUp);
-        gimmic_group.GetGimmicEvent("Fruit").DownEvent = new System.Action(FruitUp);
-        gimmic_group.GetGimmicEvent("BaseUp").DownEvent = new System.Action(BaseUpTap);
-        gimmic_group.GetGimmicEvent("BaseTop").DownEvent = new System.Action(BaseTopUp);
-        gimmic_group.GetGimmicEvent("Pole").DownEvent = new System.Action(PoleUp);
-        stage_group.GetGimmicEvent("Tenkey").DownEvent = new System.Action(TenkeyUp);
-        gimmic_group.GetGimmicEvent("TenkeyBtn").DownEvent = new System.Action(TenkeyBtnPush);
-        gimmic_group.GetGimmicEvent("TenkeyBtn0").DownEvent = new System.Action(TenkeyTap0);
-        gimmic_group.GetGimmicEvent("TenkeyBtn1").DownEvent = new System.Action(TenkeyTap1);
-        gimmic_group.GetGimmicEvent("TenkeyBtn2").DownEvent = new System.Action(TenkeyTap2);
-        gimmic_group.GetGimmicEvent("TenkeyBtn3").DownEvent = new System.Action(TenkeyTap3);
-        gimmic_group.GetGimmicEvent("TenkeyBtn4").DownEvent = new System.Action(TenkeyTap4);
-        gimmic_group.GetGimmicEvent("TenkeyBtn5").DownEvent = new System.Action(TenkeyTap5);
-        gimmic_group.GetGimmicEvent("TenkeyBtn6").DownEvent = new System.Action(TenkeyTap6);
-        gimmic_group.GetGimmicEvent("TenkeyBtn7").DownEvent = new System.Action(TenkeyTap7);
-        gimmic_group.GetGimmicEvent("TenkeyBtn8").DownEvent = new System.Action(TenkeyTap8);
-        gimmic_group.GetGimmicEvent("TenkeyBtn9").DownEvent = new System.Action(TenkeyTap9);
-        gimmic_item_group.GetGimmicEvent("Lemon0").DownEvent = new System.Action(LemonTap0);
-        gimmic_item_group.GetGimmicEvent("Lemon1").DownEvent = new System.Action(LemonTap1);
+        gimmic_group.GetGimmicEvent("Item0").DownEvent = ItemGet0;
+        stage_group.GetGimmicEvent("Base").DownEvent = BaseUp;
+        gimmic_group.GetGimmicEvent("Fruit").DownEvent = FruitUp;
+        gimmic_group.GetGimmicEvent("BaseUp").DownEvent = BaseUpTap;
+        gimmic_group.GetGimmicEvent("BaseTop").DownEvent = BaseTopUp;
+        gimmic_group.GetGimmicEvent("Pole").DownEvent = PoleUp;
+        stage_group.GetGimmicEvent("Tenkey").DownEvent = TenkeyUp;
+        gimmic_group.GetGimmicEvent("TenkeyBtn").DownEvent = TenkeyBtnPush;
+        gimmic_group.GetGimmicEvent("TenkeyBtn0").DownEvent = TenkeyTap0;
+        gimmic_group.GetGimmicEvent("TenkeyBtn1").DownEvent = TenkeyTap1;
+        gimmic_group.GetGimmicEvent("TenkeyBtn2").DownEvent = TenkeyTap2;
+        gimmic_group.GetGimmicEvent("TenkeyBtn3").DownEvent = TenkeyTap3;
+        gimmic_group.GetGimmicEvent("TenkeyBtn4").DownEvent = TenkeyTap4;
+        gimmic_group.GetGimmicEvent("TenkeyBtn5").DownEvent = TenkeyTap5;
+        gimmic_group.GetGimmicEvent("TenkeyBtn6").DownEvent = TenkeyTap6;
+        gimmic_group.GetGimmicEvent("TenkeyBtn7").DownEvent = TenkeyTap7;
+        gimmic_group.GetGimmicEvent("TenkeyBtn8").DownEvent = TenkeyTap8;
+        gimmic_group.GetGimmicEvent("TenkeyBtn9").DownEvent = TenkeyTap9;
+        gimmic_item_group.GetGimmicEvent("Lemon0").DownEvent = LemonTap0;
+        gimmic_item_group.GetGimmicEvent("Lemon1").DownEvent = LemonTap1;
     }
 
     /// <summary>
@@ -81,7 +81,7 @@ public class GM_St13 : GM_Base
     /// "B" steps it back and lights BaseBtn[No + 5]. So BaseBtn must hold the five forward buttons
     /// first, then the five back buttons.
     /// </summary>
-    private System.Collections.IEnumerator TenkeyTap(int No,string Place)
+    private IEnumerator TenkeyTap(int No,string Place)
     {
         AudioController.Play("テンキー");
         if (Place == "T")
@@ -159,7 +159,7 @@ public class GM_St13 : GM_Base
     /// Closes the dial view, then swaps BaseTop[0] for BaseTop[1]. UpCloseBtn is hidden again after
     /// each wait, so it stays hidden even if other code shows it in between.
     /// </summary>
-    private System.Collections.IEnumerator TenkeyOk()
+    private IEnumerator TenkeyOk()
     {
         yield return new WaitForSeconds(0.5f);
         GimmicName = "BaseTop";

@@ -1,4 +1,4 @@
-using System.Collections.Generic;
+using System.Collections;
 using UnityEngine;
 
 /// <summary>
@@ -46,20 +46,20 @@ public class GM_St14 : GM_Base
     public override void Start()
     {
         base.Start();
-        gimmic_group.GetGimmicEvent("Item0").DownEvent = new System.Action(ItemGet0);
-        stage_group.GetGimmicEvent("Pic").DownEvent = new System.Action(PicUp);
-        gimmic_group.GetGimmicEvent("Light").DownEvent = new System.Action(LightTap);
-        stage_group.GetGimmicEvent("IceBase0").DownEvent = new System.Action(IceBaseUp);
-        stage_group.GetGimmicEvent("IceBase1").DownEvent = new System.Action(IceBaseUp);
-        gimmic_group.GetGimmicEvent("Base0").DownEvent = new System.Action(Base0Tap);
-        gimmic_group.GetGimmicEvent("IceTenkey").DownEvent = new System.Action(TenkeyUp);
-        stage_group.GetGimmicEvent("IceBaseTenkey").DownEvent = new System.Action(TenkeyUp);
-        gimmic_group.GetGimmicEvent("TenkeyBtn0").DownEvent = new System.Action(TenkeyTap0);
-        gimmic_group.GetGimmicEvent("TenkeyBtn1").DownEvent = new System.Action(TenkeyTap1);
-        gimmic_group.GetGimmicEvent("TenkeyBtn2").DownEvent = new System.Action(TenkeyTap2);
-        gimmic_group.GetGimmicEvent("TenkeyBtn3").DownEvent = new System.Action(TenkeyTap3);
-        gimmic_group.GetGimmicEvent("TenkeyBtn4").DownEvent = new System.Action(TenkeyTap4);
-        gimmic_group.GetGimmicEvent("TenkeyBtn5").DownEvent = new System.Action(TenkeyTap5);
+        gimmic_group.GetGimmicEvent("Item0").DownEvent = ItemGet0;
+        stage_group.GetGimmicEvent("Pic").DownEvent = PicUp;
+        gimmic_group.GetGimmicEvent("Light").DownEvent = LightTap;
+        stage_group.GetGimmicEvent("IceBase0").DownEvent = IceBaseUp;
+        stage_group.GetGimmicEvent("IceBase1").DownEvent = IceBaseUp;
+        gimmic_group.GetGimmicEvent("Base0").DownEvent = Base0Tap;
+        gimmic_group.GetGimmicEvent("IceTenkey").DownEvent = TenkeyUp;
+        stage_group.GetGimmicEvent("IceBaseTenkey").DownEvent = TenkeyUp;
+        gimmic_group.GetGimmicEvent("TenkeyBtn0").DownEvent = TenkeyTap0;
+        gimmic_group.GetGimmicEvent("TenkeyBtn1").DownEvent = TenkeyTap1;
+        gimmic_group.GetGimmicEvent("TenkeyBtn2").DownEvent = TenkeyTap2;
+        gimmic_group.GetGimmicEvent("TenkeyBtn3").DownEvent = TenkeyTap3;
+        gimmic_group.GetGimmicEvent("TenkeyBtn4").DownEvent = TenkeyTap4;
+        gimmic_group.GetGimmicEvent("TenkeyBtn5").DownEvent = TenkeyTap5;
     }
 
     /// <summary>
@@ -67,7 +67,7 @@ public class GM_St14 : GM_Base
     /// buttons, then the three back buttons at No + 3. The wrap from -1 to 9 depends on SpriteName
     /// having ten entries.
     /// </summary>
-    private System.Collections.IEnumerator TenkeyTap(int No,string Place)
+    private IEnumerator TenkeyTap(int No,string Place)
     {
         AudioController.Play("テンキー");
         if (Place == "T")
@@ -141,7 +141,7 @@ public class GM_St14 : GM_Base
     /// Menu and hint are blocked for the whole melt so the sequence cannot be interrupted. Each of
     /// Base[1..n-1] fades in over 1.5 s, then the layer before it is hidden.
     /// </summary>
-    private System.Collections.IEnumerator IceAnimation()
+    private IEnumerator IceAnimation()
     {
         Base[0].collider2D.enabled = false;
         toolT.MenuBtn.collider2D.enabled = false;

@@ -1,4 +1,4 @@
-using System.Collections.Generic;
+using System.Collections;
 using UnityEngine;
 
 /// <summary>
@@ -53,13 +53,13 @@ public class GM_St15 : GM_Base
     public override void Start()
     {
         base.Start();
-        stage_group.GetGimmicEvent("Curtain0").DownEvent = new System.Action(CurtainTap);
-        stage_group.GetGimmicEvent("Base").DownEvent = new System.Action(BaseUp);
-        gimmic_group.GetGimmicEvent("Pole").DownEvent = new System.Action(PoleUp);
-        gimmic_group.GetGimmicEvent("PoleUp").DownEvent = new System.Action(PoleUpTap);
-        gimmic_group.GetGimmicEvent("PoleBtn").DownEvent = new System.Action(PoleBtnPush);
-        stage_group.GetGimmicEvent("TrickPicture").DownEvent = new System.Action(TrickPictureUp);
-        gimmic_group.GetGimmicEvent("TenkeyBtn").DownEvent = new System.Action(TenkeyBtnPush);
+        stage_group.GetGimmicEvent("Curtain0").DownEvent = CurtainTap;
+        stage_group.GetGimmicEvent("Base").DownEvent = BaseUp;
+        gimmic_group.GetGimmicEvent("Pole").DownEvent = PoleUp;
+        gimmic_group.GetGimmicEvent("PoleUp").DownEvent = PoleUpTap;
+        gimmic_group.GetGimmicEvent("PoleBtn").DownEvent = PoleBtnPush;
+        stage_group.GetGimmicEvent("TrickPicture").DownEvent = TrickPictureUp;
+        gimmic_group.GetGimmicEvent("TenkeyBtn").DownEvent = TenkeyBtnPush;
     }
 
     private void TenkeyBtnPush()
@@ -71,7 +71,7 @@ public class GM_St15 : GM_Base
     /// Each press records the current tilt into the next slot and lights lamp TenkeyCnt, along with
     /// its twin at TenkeyCnt + 3. A slot gets no reading if no tilt has been seen yet.
     /// </summary>
-    private System.Collections.IEnumerator TenkeyBtnPushAnime(string vectol)
+    private IEnumerator TenkeyBtnPushAnime(string vectol)
     {
         AudioController.Play("テンキー");
         TenkeyBtn.collider2D.enabled = false;
@@ -154,7 +154,7 @@ public class GM_St15 : GM_Base
     /// returns two stages right. The StageArrow counts must stay symmetric, or the player ends up
     /// in a different view.
     /// </summary>
-    private System.Collections.IEnumerator PoleClear()
+    private IEnumerator PoleClear()
     {
         toolT.MenuBtn.collider2D.enabled = false;
         toolT.BtnHint.collider2D.enabled = false;
