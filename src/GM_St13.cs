@@ -42,10 +42,6 @@ public class GM_St13 : GM_Base
     private int[] SolveCnt = new int[5];
     private int[] AnswerInt= new int[] { 3, 6, 9, 7, 1};
 
-    public GM_St13()
-    {
-    }
-
     public override void Awake()
     {
         base.Awake();

@@ -34,10 +34,6 @@ public class GM_St14 : GM_Base
     private int[] AnswerInt = new int[] { 5, 2, 6 };
     private int cnt = 1;
 
-    public GM_St14()
-    {
-    }
-
     public override void Awake()
     {
         base.Awake();

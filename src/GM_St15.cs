@@ -41,10 +41,6 @@ public class GM_St15 : GM_Base
     private int TenkeyCnt;
     private bool TenkeyClear;
 
-    public GM_St15()
-    {
-    }
-
     public override void Awake()
     {
         base.Awake();

@@ -120,9 +120,6 @@ public class GM_St19 : GM_Base {
 	bool ShakeCheckFlg = true;
 	
 
-	public GM_St19() {
-	}
-
 	//初回起動時
 	public override void Awake()
 	{

@@ -18,9 +18,6 @@ public class GM_St2 : GM_Base {
 	[SerializeField]
 	private SpriteRenderer[] Chicken;
 
-	public GM_St2() {
-	}
-
 	//初回起動時
 	public override void Awake()
 	{

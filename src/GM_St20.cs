@@ -49,9 +49,6 @@ public class GM_St20 : GM_Base {
 
 	
 
-	public GM_St20() {
-	}
-
 	//初回起動時
 	public override void Awake()
 	{

@@ -63,9 +63,6 @@ public class GM_St3 : GM_Base {
 
 	
 
-	public GM_St3() {
-	}
-
 	//初回起動時
 	public override void Awake()
 	{
