@@ -102,15 +102,11 @@ public class AdWebViewHint : MonoBehaviour {
         WWWForm form = new WWWForm();
         form.AddField("hash", PlayerPrefs.GetString("hash"), System.Text.Encoding.UTF8);
         form.AddField("os", 1);
-        string url = PublicMethod.StringBuild(new object[]{ServerExamination.BaseURL, "hint_update.php"});
+        string url = PublicMethod.StringBuild(ServerExamination.BaseURL, "hint_update.php");
 		Debug.Log(url);
         // The request is awaited and disposed; the response is not read.
         using(WWW www = new WWW(url, form)) {
             yield return www;
-            try {
-            }catch(System.Exception e) {
-                Debug.LogWarning("エラー : " + e.Message);
-            }
         }
     }
 }

@@ -29,8 +29,7 @@ public class ButtonTweenScale : BaseObject
 			return;	
 		}
 		base.Awake ();
-		Vector3 local = LocalScale;
-		initscale = (Vector2)local;
+		initscale = LocalScale;
 		isinit = true;
 	}
 

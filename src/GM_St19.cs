@@ -149,8 +149,6 @@ public class GM_St19 : GM_Base {
 		gimmic_group.GetGimmicEvent("P6").DownEvent = PBtn6;
 		gimmic_group.GetGimmicEvent("P7").DownEvent = PBtn7;
 
-		//ストック番号として一番下の数を格納
-		int k = RandomArry[RandomArry.Length - 1];
 		for (int i = 0; i < Puzzle.Length; i++) {
 			PuzzlePos[i] = Puzzle[i].transform.localPosition;
 			GPuzzlePos[i] = GPuzzle[i].transform.localPosition;
@@ -299,14 +297,11 @@ public class GM_St19 : GM_Base {
 			return;
 		}
 
-		// Pos is captured but never read; Pos2 holds the same value for the swap.
 		Vector3 Pos = MovePic[No].transform.localPosition;
-
-		Vector3 Pos2 = MovePic[No].transform.localPosition;
 
 		//移動 Pos MoveP
 		MovePic[No].transform.localPosition = MovePic[In].transform.localPosition;
-		MovePic[In].transform.localPosition = Pos2;
+		MovePic[In].transform.localPosition = Pos;
 
 		//スプライト差し替え
 		SpriteRenderer Sp = MovePic[No];
@@ -317,11 +312,9 @@ public class GM_St19 : GM_Base {
 
 		Vector3 GPos = GMovePic[No].transform.localPosition;
 
-		Vector3 GPos2 = GMovePic[No].transform.localPosition;
-
 		//移動 Pos MoveP
 		GMovePic[No].transform.localPosition = GMovePic[In].transform.localPosition;
-		GMovePic[In].transform.localPosition = GPos2;
+		GMovePic[In].transform.localPosition = GPos;
 
 		//スプライト差し替え
 		SpriteRenderer GSp = GMovePic[No];

@@ -30,8 +30,7 @@ public class InputEventTrigger : MonoBehaviour
 	}
 
 	public void  TapEffect(){
-		Vector3 pos = Vector3.zero;
-		pos = viewcamera.ScreenToWorldPoint(Input.mousePosition);
+		Vector3 pos = viewcamera.ScreenToWorldPoint(Input.mousePosition);
 		GameObject obj = (GameObject)Instantiate(Resources.Load("TouchBase"),Vector3.zero,Quaternion.identity);
 		obj.transform.position = pos;
 		AudioController.Play( "タッチ");

@@ -92,9 +92,7 @@ public class LoadXml : MonoBehaviour {
 	/// </summary>
 	private void LoadingXml()
 	{
-		string  server_dir   = string.Empty;
-		
-		server_dir = "init_and.php";
+		string  server_dir   = "init_and.php";
         string path   = PublicMethod.StringBuild(ServerExamination.BaseURL, server_dir, "?version=", "100");
 		
 		DateTime coper_time_stump = System.DateTime.Now;
@@ -293,8 +291,7 @@ public class LoadXml : MonoBehaviour {
 		
 		// The review and share links both share this fallback, and it is written only when no
 		// value was ever stored.
-		string link = string.Empty;
-		link = "https://store.example/app";
+		string link = "https://store.example/app";
 		
 		if(!PlayerPrefs.HasKey("lineurl"))
 		{

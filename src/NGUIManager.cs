@@ -279,8 +279,7 @@ public class NGUIManager : Singleton<NGUIManager> {
 	
 	public void BtnAsobiPush () {
 		AudioController.Play ("ボタン");
-		string url = string.Empty;
-		url = "http://apps.example/more";
+		string url = "http://apps.example/more";
 
 		Application.OpenURL (url);
 	}

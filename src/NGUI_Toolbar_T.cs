@@ -184,8 +184,6 @@ public class NGUI_Toolbar_T : MonoBehaviour {
 		
 		AudioController.Play ("アイテムゲット");
 		
-		int n = 0;
-		
 		// Fills the first empty slot and opens its close-up; if all slots are full, the item is
 		// dropped silently.
 		for (int i = 0; i < ItemBox.Length; i ++) {
@@ -196,7 +194,6 @@ public class NGUI_Toolbar_T : MonoBehaviour {
 				ItemBox [ i ].MakePixelPerfect ();
 				GM_Base.Instance.GimmicItemDisp (GetItemName);
 				NGUIManager.Instance.GimmicItemDisp (GetItemName);
-				n = i;
 				break;
 			}
 		}
