@@ -115,7 +115,7 @@ public class GM_St13 : GM_Base
             SolveCnt[No] = 9;
         }
         // The dial shows a letter, not a digit. Index 3 shows sprite "l" and index 6 shows "e".
-        Number[No].SetSprite(SpriteName[SolveCnt[No]].ToString());
+        Number[No].SetSprite(SpriteName[SolveCnt[No]]);
         yield return new WaitForSeconds(0.25f);
         if (Place == "T")
         {

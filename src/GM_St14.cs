@@ -95,7 +95,7 @@ public class GM_St14 : GM_Base
         {
             SolveCnt[No] = 9;
         }
-        Number[No].SetSprite(SpriteName[SolveCnt[No]].ToString());
+        Number[No].SetSprite(SpriteName[SolveCnt[No]]);
         yield return new WaitForSeconds(0.25f);
         if (Place == "T")
         {

@@ -94,7 +94,7 @@ public class GM_St8 : GM_Base {
 		if ( SolveCnt[No] == SpriteName.Length ) SolveCnt[No] = 0;
 		if ( SolveCnt[No] == -1 ) SolveCnt[No] = 9;
 		// Shows the sprite for the new position, not the digit itself.
-		Number[No].SetSprite ( SpriteName[SolveCnt[No]].ToString () );
+		Number[No].SetSprite ( SpriteName[SolveCnt[No]] );
 
 		yield return new WaitForSeconds ( 0.25f );
 		if ( Place == "T" ) TenkeyBtn[No].enabled = false;
