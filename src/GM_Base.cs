@@ -137,8 +137,8 @@ public class GM_Base : Singleton<GM_Base> {
     public virtual void WindowUp()
     {
         // Range(0, 2) on ints excludes 2, so the result is 0 or 1, each equally likely.
-        int rag = UnityEngine.Random.Range (0, 2);
-        if (rag == 0)
+        int rand = UnityEngine.Random.Range (0, 2);
+        if (rand == 0)
         {
             Singleton<NGUIManager>.Instance.TextDisp(2);
         }

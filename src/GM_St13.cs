@@ -251,18 +251,18 @@ public class GM_St13 : GM_Base
     /// </summary>
     private void TenkeyBtnPush()
     {
-        bool allitemget = false;
+        bool key_flg = false;
         for (int i = 0; i < toolT.ItemBox.Length; i++)
         {
             if (toolT.ItemPushFlg[i])
             {
                 if (toolT.SpriteName[i] == "item_lemon_key_s")
                 {
-                    allitemget = true;
+                    key_flg = true;
                 }
             }
         }
-        if (allitemget)
+        if (key_flg)
         {
             NGUIManager.Instance.ItemDelete("item_lemon_key_s");
             TenkeyBtn[0].collider2D.enabled = false;

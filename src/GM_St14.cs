@@ -268,18 +268,18 @@ public class GM_St14 : GM_Base
     /// </summary>
     public override void DoorCloseTap()
     {
-        bool allitemget = false;
+        bool key_flg = false;
         for (int i = 0; i < toolT.ItemBox.Length; i++)
         {
             if (toolT.ItemPushFlg[i])
             {
                 if (toolT.SpriteName[i] == "item_key_s")
                 {
-                    allitemget = true;
+                    key_flg = true;
                 }
             }
         }
-        if (allitemget)
+        if (key_flg)
         {
             AudioController.Play("鍵");
             AudioController.Play("ドア開く");

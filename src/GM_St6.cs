@@ -259,14 +259,14 @@ public class GM_St6 : GM_Base {
 	}
 
 	private void TenkeyBlockTap(){
-		bool magnet_flg = false;
+		bool block_flg = false;
 		for(int i = 0;i < toolT.ItemBox.Length;i++){
 			if(toolT.ItemPushFlg[i] && toolT.SpriteName[i] == "item_tree_block_s"){
-				magnet_flg = true;
+				block_flg = true;
 			}
 		}
 
-		if(magnet_flg){
+		if(block_flg){
 			TenkeyBlock[0].enabled = true;
 			TenkeyBlock[1].enabled = true;
 			NGUIManager.Instance.ItemDelete("item_tree_block_s");

@@ -95,17 +95,17 @@ public class LoadXml : MonoBehaviour {
 		string  server_dir   = "init_and.php";
         string path   = PublicMethod.StringBuild(ServerExamination.BaseURL, server_dir, "?version=", "100");
 		
-		DateTime coper_time_stump = System.DateTime.Now;
-		DateTime point_time_stmp  = System.DateTime.Parse(PlayerPrefs.GetString("getSettingXmlTime", "01/01/2000 00:00:00"));
+		DateTime now_time_stamp = System.DateTime.Now;
+		DateTime last_time_stamp  = System.DateTime.Parse(PlayerPrefs.GetString("getSettingXmlTime", "01/01/2000 00:00:00"));
         
         // With updateRag at -1 this compares now minus one minute against the last fetch time. For
         // a fetch at 12:00:30 checked at 12:01:00, 12:00:00 is earlier, so the result is negative
         // and "dont update" is logged.
-        int is_copor = DateTime.Compare(DateTime.Now.AddMinutes(updateRag), point_time_stmp);
+        int compare_result = DateTime.Compare(DateTime.Now.AddMinutes(updateRag), last_time_stamp);
         
 		Debug.Log("XMLFilePath------------>" + path);
 		// The result only picks the log message; the XML below is loaded either way.
-		if (is_copor < 0)
+		if (compare_result < 0)
 		{
 			Debug.Log("LoadXml:dont update");
 		}
@@ -115,7 +115,7 @@ public class LoadXml : MonoBehaviour {
 		}
 		
 		//アップデート時間のタイムスタンプを更新
-		PlayerPrefs.SetString("getSettingXmlTime", coper_time_stump.ToString());
+		PlayerPrefs.SetString("getSettingXmlTime", now_time_stamp.ToString());
 		
 		try
 		{

@@ -51,25 +51,25 @@ public class NGUI_Toolbar_B : MonoBehaviour {
 	/// resets it to 0.
 	/// </summary>
 	public void StageArrow(string vectol) {
-		int btn_type = StageState;
+		int prevstage = StageState;
 		int temp_stagestate = 0;
 		
 		if (vectol == "RightBtn") {
-			temp_stagestate = btn_type + 1;
+			temp_stagestate = prevstage + 1;
 			if (temp_stagestate == 4) {
 				temp_stagestate = 0;
 			}
 		}
 		
 		if (vectol == "LeftBtn") {
-			temp_stagestate = btn_type - 1;
+			temp_stagestate = prevstage - 1;
 			if (temp_stagestate == -1) {
 				temp_stagestate = 3;
 			}
 		}
 		
 		StageState = temp_stagestate;
-		StageMove (btn_type);
+		StageMove (prevstage);
 	}
 	
 	/// <summary>
